@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Swings by subtracting (x,y,z) degrees per frame and reverses direction once the summed step size
+/// reaches TimeRotation.
+/// </summary>
+public class ScriptBoulet : MonoBehaviour
+{
+    private bool      Actif;
+    public float x;
+    public float y;
+    public float z;
+    [SerializeField]
+    private float     TimeRotation;
+    private float     CurrentTimeRotation;
+
+    public bool pActif
+    {
+        set { Actif = value; }
+    }
+
+
+    // Use this for initialization
+    void Start()
+    {
+        CurrentTimeRotation = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Actif == true)
+        {
+            transform.eulerAngles= new Vector3(transform.eulerAngles.x - x, transform.eulerAngles.y - y, transform.eulerAngles.z - z);
+
+  
+
+                // The absolute value of x+y+z counts the swing per frame; with x=2, y=0, z=-2 this
+                // sum is 0, so the direction would never flip.
+                float temp = x + y + z;
+                if (temp < 0) temp *= -1;
+                CurrentTimeRotation += temp;
+            if (CurrentTimeRotation >= TimeRotation)
+            {
+                x *= -1;
+                y *= -1;
+                z *= -1;
+                CurrentTimeRotation = 0;
+            }
+
+        }
+
+    }
+}

@@ -1,0 +1,17 @@
+namespace UnityStandardAssets.ImageEffects
+{
+	[System.Serializable]
+	public enum AAMode
+	{
+		/// <summary>
+		/// Explicit values keep serialized choices stable if members are reordered.
+		/// </summary>
+		FXAA2 = 0,
+		FXAA3Console = 1,
+		FXAA1PresetA = 2,
+		FXAA1PresetB = 3,
+		NFAA = 4,
+		SSAA = 5,
+		DLAA = 6,
+	}
+}
