@@ -104,7 +104,7 @@ public class DegatPlayer : MonoBehaviour
         if (m_iNumPlayer == 1)
         {
             // Only a player in the normal state takes damage, heals or draws skeletons.
-            if (ControllerJ1.CurrentState == ControllerJ1.PlayerState.STATE_NORMAL)
+            if (ControllerJ1.CurrentState == ControllerJ1.PlayerState.Alive)
             {
                 if (other.tag == "Skeleton")
                 {
@@ -208,7 +208,7 @@ public class DegatPlayer : MonoBehaviour
         }
         else if (m_iNumPlayer == 2)
         {
-            if (ControllerJ2.CurrentState == ControllerJ2.PlayerState.STATE_NORMAL)
+            if (ControllerJ2.CurrentState == ControllerJ2.PlayerState.Alive)
             {
                 if (other.tag == "Skeleton")
                 {

@@ -88,12 +88,12 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
             {
                 // ControllerJ1 state is static, so the check reads player 1's state rather than
                 // anything on Target itself.
-                if (fActualDelaiAttack > DelaiAttack && ControllerJ1.CurrentState == ControllerJ1.States.Normal && !anim.GetBool("Attack"))
+                if (fActualDelaiAttack > DelaiAttack && ControllerJ1.CurrentState == ControllerJ1.PlayerState.Alive && !anim.GetBool("Attack"))
                 {
                     fActualDelaiAttack = 0;
                     anim.SetBool("Attack", true);
                 }
-                else if (ControllerJ1.CurrentState != ControllerJ1.States.Normal)
+                else if (ControllerJ1.CurrentState != ControllerJ1.PlayerState.Alive)
                 {
                     anim.SetBool("Attack", false);
                     currentState = State.Goback;
@@ -104,12 +104,12 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
             }
             else if (Target.GetComponent<ControllerJ2>() != null)
             {
-                if (fActualDelaiAttack > DelaiAttack && ControllerJ2.CurrentState == ControllerJ2.States.Normal && !anim.GetBool("Attack"))
+                if (fActualDelaiAttack > DelaiAttack && ControllerJ2.CurrentState == ControllerJ2.PlayerState.Alive && !anim.GetBool("Attack"))
                 {
                     fActualDelaiAttack = 0;
                     anim.SetBool("Attack", true);
                 }
-                else if (ControllerJ2.CurrentState != ControllerJ2.States.Normal)
+                else if (ControllerJ2.CurrentState != ControllerJ2.PlayerState.Alive)
                 {
                     anim.SetBool("Attack", false);
                     currentState = State.Goback;
@@ -142,7 +142,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
         {
             if (Target.GetComponent<ControllerJ1>() != null)
             {
-                if (ControllerJ1.CurrentState == ControllerJ1.States.Normal)
+                if (ControllerJ1.CurrentState == ControllerJ1.PlayerState.Alive)
                 {
 
                     agent.destination = Target.transform.position;//Chase simply the target (player)
@@ -169,7 +169,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
                         currentState = State.Attack;
                     }
                 }
-                else if (ControllerJ1.CurrentState != ControllerJ1.States.Normal)
+                else if (ControllerJ1.CurrentState != ControllerJ1.PlayerState.Alive)
                 {
                     currentState = State.Goback;
                     bTargetting = false;
@@ -180,7 +180,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
             }
             else if (Target.GetComponent<ControllerJ2>() != null)
             {
-                if (ControllerJ2.CurrentState == ControllerJ2.States.Normal)
+                if (ControllerJ2.CurrentState == ControllerJ2.PlayerState.Alive)
                 {
 
                     agent.destination = Target.transform.position;//Chase simply the target (player)
@@ -205,7 +205,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
                         currentState = State.Attack;
                     }
                 }
-                else if (ControllerJ2.CurrentState != ControllerJ2.States.Normal)
+                else if (ControllerJ2.CurrentState != ControllerJ2.PlayerState.Alive)
                 {
                     currentState = State.Goback;
                     bTargetting = false;

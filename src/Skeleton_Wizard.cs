@@ -65,7 +65,7 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
     {
         if (Target.GetComponent<ControllerJ1>() != null)
         {
-            if (ControllerJ1.CurrentState == ControllerJ1.State.Alive)
+            if (ControllerJ1.CurrentState == ControllerJ1.PlayerState.Alive)
             {
                 float distance = Vector3.Distance(transform.position, Target.transform.position);
                 TargetLookAt.transform.LookAt(Target.transform.position);
@@ -120,7 +120,7 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
         }
         else if (Target.GetComponent<ControllerJ2>() != null)
         {
-            if (ControllerJ2.CurrentState == ControllerJ2.State.Alive)
+            if (ControllerJ2.CurrentState == ControllerJ2.PlayerState.Alive)
             {
                 float distance = Vector3.Distance(transform.position, Target.transform.position);
                 TargetLookAt.transform.LookAt(Target.transform.position);

@@ -1,0 +1,43 @@
+// Stand-in for the engine's UnityEngine.Events (UnityAction, UnityEvent, UnityEvent<T0>): listener lists invoked in order.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        internal List<Delegate> calls = new List<Delegate>();
+        object owner;
+
+        public void RemoveAllListeners() => calls.Clear();
+
+        // A cloned component gets the original's event object; on first use by another owner it takes
+        // its own copy with the same listeners, as a clone keeps the original's wiring but not its list.
+        internal T OwnedBy<T>(object who) where T : UnityEventBase
+        {
+            if (owner == null) owner = who;
+            if (owner == who) return (T)(object)this;
+            var copy = (T)MemberwiseClone();
+            copy.calls = new List<Delegate>(calls);
+            copy.owner = who;
+            return copy;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { if (call != null) calls.Add(call); }
+        public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { if (call != null) calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+    }
+}
