@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -346,7 +347,8 @@ public class SelectionUnite : MonoBehaviour
 
     private void FonctionCabanne()
     {
-        objectsCabanne = GameObject.FindGameObjectsWithTag("Cabanne");
+        objectsForum = GameObject.FindGameObjectsWithTag("Forum");
+        objectsCabanne = GameObject.FindGameObjectsWithTag("Cabanne").Concat(objectsForum).ToArray();
 
         if (PosCabanne == false)
         {
@@ -395,12 +397,14 @@ public class SelectionUnite : MonoBehaviour
                 CabanneRessource = false;
                 if (Bucheron)
                 {
+                    GestionRessources.iWood += bois;
                     bois = 0;
                     
                 }
 
                 if (Mineur)
                 {
+                    GestionRessources.iStone += stone;
                     stone = 0;
                 }
 
