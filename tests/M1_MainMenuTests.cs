@@ -3,20 +3,35 @@ using UnityEngine.SceneManagement;
 using XInputDotNetPure;
 using Xunit;
 
-public class M1_MainMenuTests : StandinTest
+// Shared by the menu jobs' tests (M1, M2, M3, M5): pad states and the MainMenu scene started.
+public abstract class MenuTest : StandinTest
 {
-    static readonly GamePadState Up = new GamePadState(leftY: 1), Down = new GamePadState(leftY: -1);
-    static readonly GamePadState A = new GamePadState(buttons: new GamePadButtons(a: true)), B = new GamePadState(buttons: new GamePadButtons(b: true));
+    protected static readonly GamePadState Up = new GamePadState(leftY: 1), Down = new GamePadState(leftY: -1);
+    protected static readonly GamePadState Left = new GamePadState(leftX: -1), Right = new GamePadState(leftX: 1);
+    protected static readonly GamePadState A = new GamePadState(buttons: new GamePadButtons(a: true)), B = new GamePadState(buttons: new GamePadButtons(b: true));
 
-    MainMenuScene StartMenu()
+    protected MainMenuScene StartMenu(System.Action<MainMenuScene> beforeStart = null)
     {
         MainMenuScene scene = null;
-        MainMenuScene.Register(s => scene = s);
+        MainMenuScene.Register(s => { scene = s; beforeStart?.Invoke(s); });
         Host.StartScene("MainMenu");
         Pad(PlayerIndex.One, new GamePadState());
         Host.Run(0.25f);
         return scene;
     }
+
+    /// <summary>Holds the state on the pad for the given time, then releases it and runs on.</summary>
+    protected static void Hold(PlayerIndex pad, GamePadState state, float seconds, float after = 0.25f)
+    {
+        GamePad.SetState(pad, state);
+        Host.Run(seconds);
+        GamePad.SetState(pad, new GamePadState());
+        Host.Run(after);
+    }
+}
+
+public class M1_MainMenuTests : MenuTest
+{
 
     [Fact]
     public void StickAndButtonsWalkTheMenuToACoopGame()
@@ -52,6 +67,41 @@ public class M1_MainMenuTests : StandinTest
         Assert.Equal(new[] { "LoadSceneCoop" }, Host.LoadsAsked);
         Assert.Equal("LoadSceneCoop", SceneManager.GetActiveScene().name);
         Assert.False(scene.Menu);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AHeldStickOrButtonActsOncePerFifthOfASecond()
+    {
+        var scene = StartMenu();
+        Hold(PlayerIndex.Two, Down, 0.5f);
+        Assert.Equal("Quit", scene.Pointed());
+        Hold(PlayerIndex.One, Down, 0.1f);
+        Hold(PlayerIndex.One, A, 0.15f);
+        Assert.Equal("Solo", scene.Pointed());
+        Assert.Empty(Host.LoadsAsked);
+        Hold(PlayerIndex.One, A, 0.3f);
+        Assert.Equal(new[] { "LoadSceneSolo" }, Host.LoadsAsked);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SoloAfterCoopDropsOneRagdollAndBGoesBack()
+    {
+        var scene = StartMenu();
+        Press(PlayerIndex.One, A);
+        Press(PlayerIndex.One, Down);
+        Press(PlayerIndex.One, Up);
+        Host.Run(0.5f);
+        var rags = Object.FindObjectsOfType<EnableFalling>();
+        Assert.Single(rags);
+        Assert.Equal(scene.Fighters.spawnRagSkeleton.position, rags[0].transform.position);
+        Assert.False(scene.Fighters.Skeleton2.activeSelf);
+        Assert.Equal(scene.Fighters.spawnJoueur1.position, scene.Fighters.Skeleton.transform.position);
+        Press(PlayerIndex.One, B);
+        Assert.Equal("Play", scene.Pointed());
+        Assert.False(scene.Menu.SousMenu_Play.activeSelf);
+        Assert.True(scene.Menu.Menu_Settings.activeSelf && scene.Menu.Menu_Quit.activeSelf);
         NoErrors();
     }
 }
