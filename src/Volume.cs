@@ -15,8 +15,8 @@ public class Volume : MonoBehaviour
         fVolume = aSource.volume;
     }
     /// <summary>
-    /// fVolume is read only in Start, so the assignment repeats every frame the static value
-    /// differs from it.
+    /// fVolume keeps the volume last given to the source, so it is set only when the static value
+    /// changes.
     /// </summary>
     void Update()
     {
@@ -24,14 +24,14 @@ public class Volume : MonoBehaviour
         {
             if (fVolume != Statics.VolumeMusique)
             {
-                aSource.volume = Statics.VolumeMusique;
+                aSource.volume = fVolume = Statics.VolumeMusique;
             }
         }
         else
         {
             if (fVolume != Statics.VolumeSound)
             {
-                aSource.volume = Statics.VolumeSound;
+                aSource.volume = fVolume = Statics.VolumeSound;
             }
         }
     }

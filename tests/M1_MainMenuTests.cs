@@ -10,14 +10,16 @@ public abstract class MenuTest : StandinTest
     protected static readonly GamePadState Left = new GamePadState(leftX: -1), Right = new GamePadState(leftX: 1);
     protected static readonly GamePadState A = new GamePadState(buttons: new GamePadButtons(a: true)), B = new GamePadState(buttons: new GamePadButtons(b: true));
 
+    /// <summary>The MainMenu scene last built (each load of MainMenu builds it anew).</summary>
+    protected MainMenuScene Scene;
+
     protected MainMenuScene StartMenu(System.Action<MainMenuScene> beforeStart = null)
     {
-        MainMenuScene scene = null;
-        MainMenuScene.Register(s => { scene = s; beforeStart?.Invoke(s); });
+        MainMenuScene.Register(s => { Scene = s; beforeStart?.Invoke(s); });
         Host.StartScene("MainMenu");
         Pad(PlayerIndex.One, new GamePadState());
         Host.Run(0.25f);
-        return scene;
+        return Scene;
     }
 
     /// <summary>Holds the state on the pad for the given time, then releases it and runs on.</summary>
