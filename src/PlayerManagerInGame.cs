@@ -51,7 +51,7 @@ public class PlayerManagerInGame : MonoBehaviour
             }
             if (GamePaused)
             {
-                if (nbManettes >= 1 || (Manettes.Length > 0 && Manettes[0] != ""))
+                if (nbManettes >= 1 && (Manettes.Length > 0 && Manettes[0] != ""))
                 {
                     CanvasBranchementManette.SetActive(false);
                     Time.timeScale = 1f;
