@@ -37,6 +37,7 @@ public class M2_SettingsTests : MenuTest
         AudioSource music = null, sound = null;
         OpenSettings(s => { music = Source(true); sound = Source(false); });
         Assert.Equal(new[] { 0.5f, 1, 1, 0.5f, 0.25f }, Sliders());
+        Assert.Equal(0.5f, music.volume);
         Times(5, Right);
         Press(PlayerIndex.One, Down);
         Press(PlayerIndex.One, Down);

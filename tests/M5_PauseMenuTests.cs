@@ -64,9 +64,9 @@ public class M5_PauseMenuTests : MenuTest
     public void AHeldStartTogglesOnce()
     {
         GameScene();
-        Hold(PlayerIndex.One, StartButton, 1);
+        Hold(PlayerIndex.One, StartButton, 0.3f);
         Assert.True(Open());
-        Hold(PlayerIndex.Two, StartButton, 1);
+        Hold(PlayerIndex.Two, StartButton, 0.3f);
         Assert.False(Scene.Menu.gameObject.activeSelf);
         NoErrors();
     }
