@@ -89,6 +89,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy) return;
             foreach (var mb in GetComponents<MonoBehaviour>()) Messages.Call(mb, methodName, value);
         }
 
