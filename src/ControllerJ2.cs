@@ -314,42 +314,42 @@ public class ControllerJ2 : MonoBehaviour
     /// </summary>
     void TestDirectionMarhce()
     {
-        float distance_minMetah = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y));
+        float distance_minMetah = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
         int iL = 0;
-        float distance_minMetah2 = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y));
+        float distance_minMetah2 = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
         int iR = 0;
 
         float FirstDistanceL = distance_minMetah;
-        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y)) < distance_minMetah)
+        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < distance_minMetah)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y));
+            FirstDistanceL = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 1;
         }
-        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y)) < FirstDistanceL)
+        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < FirstDistanceL)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y));
+            FirstDistanceL = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 2;
         }
-        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y)) < FirstDistanceL)
+        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < FirstDistanceL)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y));
+            FirstDistanceL = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 3;
         }
 
         float FirstDistanceR = distance_minMetah2;
-        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y)) < distance_minMetah2)
+        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < distance_minMetah2)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y));
+            FirstDistanceR = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 1;
         }
-        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y)) < FirstDistanceR)
+        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < FirstDistanceR)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y));
+            FirstDistanceR = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 2;
         }
-        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y)) < FirstDistanceR)
+        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < FirstDistanceR)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y));
+            FirstDistanceR = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 3;
         }
 
@@ -460,7 +460,7 @@ public class ControllerJ2 : MonoBehaviour
                 }
                 else
                 {
-                    Epee = TabWeapon[PlayerManager.Player2.IdWeapon];
+                    m_stgEpee = TabWeapon[PlayerManager.Player2.IdWeapon];
                     IdWeapon = PlayerManager.Player2.IdWeapon;
                 }
             }
@@ -511,6 +511,7 @@ public class ControllerJ2 : MonoBehaviour
             FallSpeed = GetComponent<Rigidbody>().velocity.y;
             float distance_min = Vector3.Distance(transform.position, TargetCenter.transform.position);
             fActualDelayPopSmoke += 1f * Time.deltaTime;
+            FootStepsTimer += Time.deltaTime;
 
             // For DelaiRoulade seconds after a roll, EsquiveEntraveRota is non-zero and
             // stick-driven turning is blocked, so the player cannot spin while recovering.

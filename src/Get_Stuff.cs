@@ -84,16 +84,14 @@ public class Get_Stuff : MonoBehaviour {
 	void GetDistanceItem(){
 		int TabIndiceItem = 0;
 		if (L_Loot.Count > 0) {//chercher l'item le plus près dans la liste
-			// tempDist holds the previous item's distance, so each item is compared with the one
-			// just before it in the list, not with the best found so far.
+			// tempDist holds the nearest distance found so far.
+			tempDist = Mathf.Infinity;
 			for (int i = 0; i <= L_Loot.Count-1; i++) {
 				if (L_Loot [i] != null) {
-					if (i != 0) {
-						tempDist = distanceItem;
-					}
 					distanceItem = Vector3.Distance (L_Loot [i].transform.position, transform.position);
 				}
 				if (distanceItem < tempDist) {
+					tempDist = distanceItem;
 					TabIndiceItem = i;
 				}
 			}
@@ -136,12 +134,12 @@ public class Get_Stuff : MonoBehaviour {
 	void GetRemoveList(){//recherche le prochain (Objet le plus près) dans le trigger
 		int a = 0;
 		if (L_Loot.Count > 0) {
+			tempDist = Mathf.Infinity;
 			for (int i = 0; i < L_Loot.Count; i++) {
-				if (i != 0)
-					tempDist = distanceItem;
 				if (L_Loot [i] != null)
 					distanceItem = Vector3.Distance (L_Loot [i].transform.position, transform.position);
 				if (distanceItem < tempDist) {
+					tempDist = distanceItem;
 					a = i;
 				}
 			}

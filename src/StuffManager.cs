@@ -64,25 +64,24 @@ public class StuffManager : MonoBehaviour
 
 			if (temp_iNumJoueur == 1) {
 
-			// The return values are discarded, so the comparison below uses the DPS values already
-			// stored on the player and on the item.
-			SetDPS (PlayerManager.Player1.DPS,PlayerManager.Player1.AttaqueCac
+			// What SetDPS returns is kept as the player's and the item's DPS before comparing.
+			PlayerManager.Player1.DPS = SetDPS (PlayerManager.Player1.DPS,PlayerManager.Player1.AttaqueCac
 				,//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps du joueur
 				PlayerManager.Player1.AttaqueSpeed);// Vitesse d'attaque du joueur
 			
-				SetDPS(_item.DPS,_item.AttaqueCac//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps
+				_item.DPS = SetDPS(_item.DPS,_item.AttaqueCac//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps
 					,_item.AttaqueSpeed);
-				// Returns 1 when the player's stored DPS is at least the item's, 2 when the item
-				// is higher.
+				// Returns 1 when the player's DPS is at least the item's, 2 when the item is
+				// higher.
 				NbValue = GetValue (PlayerManager.Player1.DPS,_item.DPS);
 
 			} else if (temp_iNumJoueur == 2) {
 
-				SetDPS (PlayerManager.Player2.DPS,PlayerManager.Player2.AttaqueCac
+				PlayerManager.Player2.DPS = SetDPS (PlayerManager.Player2.DPS,PlayerManager.Player2.AttaqueCac
 					,//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps du joueur
 					PlayerManager.Player2.AttaqueSpeed);// Vitesse d'attaque du joueur
 
-				SetDPS(_item.DPS,_item.AttaqueCac//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps
+				_item.DPS = SetDPS(_item.DPS,_item.AttaqueCac//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps
 					,_item.AttaqueSpeed);
 
 				NbValue = GetValue (PlayerManager.Player2.DPS,_item.DPS);
@@ -92,22 +91,22 @@ public class StuffManager : MonoBehaviour
         else if (temp_ItemType == 1){
 
             if (temp_iNumJoueur == 1) {
-                SetDPS (PlayerManager.Player1.DPS,PlayerManager.Player1.AttaqueDistance
+                PlayerManager.Player1.DPS = SetDPS (PlayerManager.Player1.DPS,PlayerManager.Player1.AttaqueDistance
                     ,//Dégat attaque, égale les dégâts en dur de l'arme de distance du joueur
                     PlayerManager.Player1.AttaqueSpeed);// Vitesse d'attaque du joueur
 
-                SetDPS(_item.DPS,_item.AttaqueDistance//Dégat attaque, égale les dégâts en dur de l'arme de distance
+                _item.DPS = SetDPS(_item.DPS,_item.AttaqueDistance//Dégat attaque, égale les dégâts en dur de l'arme de distance
                     ,_item.AttaqueSpeed);
 
                 NbValue = GetValue (PlayerManager.Player1.DPS,_item.DPS);
 
             } else if (temp_iNumJoueur == 2) {
 
-                SetDPS (PlayerManager.Player2.DPS,PlayerManager.Player2.AttaqueDistance
+                PlayerManager.Player2.DPS = SetDPS (PlayerManager.Player2.DPS,PlayerManager.Player2.AttaqueDistance
                     ,//Dégat attaque, égale les dégâts en dur de l'arme de distance du joueur
                     PlayerManager.Player2.AttaqueSpeed);// Vitesse d'attaque du joueur
 
-                SetDPS(_item.DPS,_item.AttaqueDistance//Dégat attaque, égale les dégâts en dur de l'arme de distance
+                _item.DPS = SetDPS(_item.DPS,_item.AttaqueDistance//Dégat attaque, égale les dégâts en dur de l'arme de distance
                     ,_item.AttaqueSpeed);
 
                 NbValue = GetValue (PlayerManager.Player2.DPS,_item.DPS);

@@ -227,6 +227,17 @@ public class HeroFixture
 
     // ---- helpers shared with the tests ----
 
+    /// <summary>Runs n frames of one fixed step each (0.02 s).</summary>
+    public static void Steps(int n) { for (int i = 0; i < n; i++) Host.Frame(0.02f); }
+
+    /// <summary>Holds the pad state for n fixed-step frames, then releases the pad (still connected).</summary>
+    public static void Hold(XInputDotNetPure.PlayerIndex pad, XInputDotNetPure.GamePadState state, int steps = 1)
+    {
+        XInputDotNetPure.GamePad.SetState(pad, state);
+        Steps(steps);
+        XInputDotNetPure.GamePad.SetState(pad, new XInputDotNetPure.GamePadState());
+    }
+
     /// <summary>A new object, inactive when it is a root (activate it once filled).</summary>
     public static GameObject Make(string name, Transform parent, params Type[] types)
     {
