@@ -235,6 +235,7 @@ public class ControllerJ2 : MonoBehaviour
             }
             else
             {
+                RightStickMoving = Statics.IsRightStick2Moving;
                 if (Statics.IsRightStick2Moving && EsquiveEntraveRota==0f)
                 {
                     HowShouldIBeLookingAt.transform.LookAt(TargetLooking.transform.position);
