@@ -255,12 +255,12 @@ public class HeroFixture
         return go;
     }
 
-    /// <summary>A tagged object with a box trigger, under <paramref name="parent"/> (or an active root).</summary>
+    /// <summary>A tagged object with a box trigger, under <paramref name="parent"/> (or an active root), at a local position.</summary>
     public static GameObject Trigger(string name, string tag, Transform parent = null, Vector3 position = default)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
-        go.transform.position = position;
+        go.transform.localPosition = position;
         go.tag = tag;
         go.AddComponent<BoxCollider>().isTrigger = true;
         return go;
