@@ -52,6 +52,8 @@ namespace UnityEngine
         public static void Frame(float seconds = 1f / 60f)
         {
             LoadPendingScene();
+            foreach (var mb in Running().ToArray())
+                if (!mb.destroyed && mb.enabled && mb.owner.activeInHierarchy) Messages.EnsureStarted(mb);
             Time.unscaledDeltaTime = seconds;
             Time.unscaledTime += seconds;
             float scaled = seconds * Time.timeScale;
