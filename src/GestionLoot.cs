@@ -19,10 +19,11 @@ public class GestionLoot : MonoBehaviour {
 
     /// <summary>
     /// Rolls 0-99 per entry, so a rate of 30 drops about 30% of the time. Only the first success in
-    /// array order spawns, and m_bLoot then blocks every later call until Start runs again.
+    /// array order spawns: m_bLoot blocks the later entries of the same roll.
     /// </summary>
     public static void SpawnLoot(Transform trans)
     {
+        m_bLoot = false;
         for (int i = 0; i < m_TabLoot.Length; i++)
         {
             var myRandom = Random.Range(0, 100);

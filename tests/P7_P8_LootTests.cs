@@ -72,6 +72,8 @@ public class P7_P8_LootTests : StandinTest
         Assert.False(item);
         Assert.True(h.Swords[2].activeSelf);
         Assert.False(h.Swords[0].activeSelf);
+        GestionLoot.SpawnLoot(spot);
+        Assert.Single(Clones("Blade"));
         NoErrors();
     }
 
