@@ -1,4 +1,5 @@
 using UnityEngine;
+using XInputDotNetPure;
 
 /// <summary>
 /// Holds the lever currently in reach; ScriptsLevier sets and clears ObjectAction when this
@@ -28,6 +29,29 @@ public class ScriptsAction : MonoBehaviour
 
     void FixedUpdate()
     {
+        GamePadState pad = GamePad.GetState(m_bPlayer2 ? PlayerIndex.Two : PlayerIndex.One);
 
+        //A : on active le levier à portée
+        if (pad.Buttons.A == ButtonState.Pressed && ObjectAction != null)
+        {
+            ObjectAction.GetComponent<ScriptsLevier>().ActiveLeveier();
+        }
+
+        //Back : on passe de la mini map à la grande map, une fois par appui
+        bool bBack = pad.Buttons.Back == ButtonState.Pressed;
+        if (bBack && !(m_bPlayer2 ? m_bBackTwoPressed : m_bBackOnePressed))
+        {
+            m_bMaxiMap = !m_bMaxiMap;
+            MiniMap.SetActive(!m_bMaxiMap);
+            MaxiMap.SetActive(m_bMaxiMap);
+        }
+        if (m_bPlayer2)
+        {
+            m_bBackTwoPressed = bBack;
+        }
+        else
+        {
+            m_bBackOnePressed = bBack;
+        }
     }
 }
