@@ -30,9 +30,7 @@ public class ScriptsLevier : MonoBehaviour
             // The animation is counted in frames, so it runs faster at a higher frame rate.
             if (TempsAnimation < 40)
             {
-                // rotation.x is a quaternion component, not an angle, so the step is about -1
-                // degree plus a small value that keeps changing.
-                gameObject.transform.Rotate(gameObject.transform.rotation.x - 1.0f, gameObject.transform.rotation.y, gameObject.transform.rotation.z);
+                gameObject.transform.Rotate(-1.0f, 0.0f, 0.0f);
                 TempsAnimation++;
             }
            currentTimerLevier += Time.deltaTime;
@@ -46,7 +44,7 @@ public class ScriptsLevier : MonoBehaviour
         }
         if (ObjectActif == false && TempsAnimation > 0)
         {
-            gameObject.transform.Rotate(gameObject.transform.rotation.x + 1.0f, gameObject.transform.rotation.y, gameObject.transform.rotation.z);
+            gameObject.transform.Rotate(1.0f, 0.0f, 0.0f);
             TempsAnimation--;
         }
     }
