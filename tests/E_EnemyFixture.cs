@@ -75,8 +75,8 @@ public class Enemy
             Set(e.Soldier, "m_fVitaSkeleton", vita);
         }
 
-        e.Body = Trigger("Body", "Untagged", root.transform);
-        e.Body.AddComponent<CapsuleCollider>();
+        e.Body = HeroFixture.Make("Body", root.transform);
+        e.Body.AddComponent<CapsuleCollider>().isTrigger = true;
         e.Hits = e.Body.AddComponent<ColliderSkeleton>();
         e.Hits.Papa = root;
         Set(e.Hits, "Hit", f.Prefabs.transform.Find("Hit")?.gameObject ?? f.Prefab("Hit"));
