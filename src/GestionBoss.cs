@@ -268,6 +268,7 @@ public class GestionBoss : MonoBehaviour
                         CamRot = ControllerJ1.static_MainCameJ1.transform.rotation;
                         UI.GetComponent<DisableImages>().enabled = true;
                         ControllerJ1.static_MainCameJ1.GetComponent<Camera>().rect = new Rect(0f, 0f, 1f, 1f);
+                        AlreadyDoneCam = true;
                     }
 
                     if(EtapeCameraBoss == EtapeCamera.Montee)
