@@ -208,5 +208,57 @@ public class E7_BossTests : StandinTest
         NoErrors();
     }
 
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void HandsAndHeadsHurtEachPlayerOnlyWhileTheirWindowIsOpen(int players)
+    {
+        var a = Build(players);
+        var heroes = a.F.Heroes;
+        Steps(2);
+        Touch(a.Boss, heroes[players - 1].TrapsActivator);
+        Until(() => a.Stage == GestionBoss.Etape.Etape1);
+        Assert.Equal(players == 2, GestionBoss.m_bMultijoueur);
+        Assert.Equal(players == 2 ? 0.5f : 1f, a.F.P1.Camera.rect.width);
+        void Check(Component part, bool hurts)
+        {
+            foreach (var h in heroes)
+            {
+                h.HP = 100;
+                Set(h.J1 ?? (object)h.J2, "m_fDelaiActualImunity", 0f);
+                Touch(part, h.TrapsActivator);
+                Assert.Equal(hurts ? 50 : 100, h.HP);
+            }
+        }
+        Steps(30);
+        Check(a.Hands[0], false);
+        Until(() => GestionBoss.MainDroiteCanDeal);
+        Check(a.Hands[0], true);
+        Check(a.Hands[1], false);
+        Until(() => a.Hands[0].CanTakeDamages);
+        Check(a.Hands[0], false);
+        Until(() => GestionBoss.MainGaucheCanDeal);
+        Check(a.Hands[1], true);
+
+        a.Boss.m_EtapeBoss = GestionBoss.Etape.Etape3;
+        Until(() => GestionBoss.RightHeadCanDeal);
+        Check(a.Heads[1], true);
+        Check(a.Heads[2], false);
+        Check(a.Heads[0], false);
+        Until(() => GestionBoss.LeftHeadCanDeal);
+        Check(a.Heads[2], true);
+        Until(() => a.Heads[1].CanTakeDamages);
+        Check(a.Heads[1], false);
+
+        a.Boss.m_EtapeBoss = GestionBoss.Etape.Etape4;
+        a.Boss.EtapeFinalBoss = GestionBoss.EtapeFinal.Charge;
+        Check(a.Heads[0], false);
+        Until(() => GestionBoss.MidleHeadCanDeal);
+        Check(a.Heads[0], true);
+        Until(() => a.Heads[0].CanTakeDamages);
+        Check(a.Heads[0], false);
+        NoErrors();
+    }
+
     static T Instantiate<T>(T o) where T : UnityEngine.Object => UnityEngine.Object.Instantiate(o);
 }
