@@ -127,7 +127,7 @@ public class E4_EnemyHitsTests : StandinTest
     }
 
     [Fact]
-    public void ADeadBossSummonLowersTheCountAndAHitRollsTheLootOnce()
+    public void ADeadBossSummonLowersTheCountAndEachHitRollsTheLoot()
     {
         var f = Build(1, before: g =>
         {
@@ -149,7 +149,7 @@ public class E4_EnemyHitsTests : StandinTest
         var other = Enemy.Make(f, false, new Vector3(5, 0, 5));
         Steps(2);
         other.Hit(Trigger("Blade", "Helice"));
-        Assert.Single(Clones("Loot"));
+        Assert.Equal(2, Clones("Loot").Length);
         NoErrors();
     }
 }
