@@ -7,9 +7,7 @@ using static HeroFixture;
 
 public static class DungeonParts
 {
-    /// <summary>The hero scene; in coop player two's activator carries the name the scripts look for.</summary>
-    public static HeroFixture Heroes(int players = 1) =>
-        Build(players, before: f => { if (f.P2 != null) f.P2.TrapsActivator.name = "TrapsActivator2"; });
+    public static HeroFixture Heroes(int players = 1) => Build(players);
 
     public class Room
     {

@@ -28,7 +28,6 @@ public class E7_BossTests : StandinTest
         a.F = HeroFixture.Build(players, before: f =>
         {
             f.UI.AddComponent<DisableImages>().enabled = false;
-            if (f.P2 != null) f.P2.TrapsActivator.name = "TrapsActivator2";
         });
         var f = a.F;
         var root = Make("Boss", null);

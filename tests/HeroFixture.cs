@@ -162,7 +162,7 @@ public class HeroFixture
         var degat = Trigger("DegatPlayer", "Player", h.Root.transform);
         h.Degat = degat.AddComponent<DegatPlayer>();
         Set(h.Degat, "m_GoPartiPotion", potion);
-        h.TrapsActivator = Trigger("TrapsActivator", n == 1 ? "TrapsActivator" : "TrapsActivator2", h.Root.transform);
+        h.TrapsActivator = Trigger(n == 1 ? "TrapsActivator" : "TrapsActivator2", n == 1 ? "TrapsActivator" : "TrapsActivator2", h.Root.transform);
         h.AimLock = Trigger("AimLock", "Untagged", h.Root.transform).AddComponent<AimLockScript>();
         Set(h.AimLock, "Parent", h.Root);
         h.Pickup = Trigger("Pickup", "Untagged", h.Root.transform).AddComponent<Get_Stuff>();
