@@ -69,7 +69,7 @@ namespace UnityEngine
             for (var type = from.GetType(); type != null && type != typeof(object) && !engineBases.Contains(type); type = type.BaseType)
                 foreach (var f in type.GetFields(Fields))
                 {
-                    if (!Engine(type) && (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType))) continue;
+                    if (!Engine(type) && (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType))) continue;
                     f.SetValue(to, remap(f.GetValue(from)));
                 }
         }
