@@ -1344,7 +1344,7 @@ public class GestionBoss : MonoBehaviour
                 }
                 else
                 {
-                    TimerChargementTeteG = 4;
+                    TimerChargementTeteM = 4;
                 }
             }
             else if (TimerChargementTeteM >= 4 && TimerChargementTeteM < 5)

@@ -259,5 +259,21 @@ public class E7_BossTests : StandinTest
         NoErrors();
     }
 
+    [Fact]
+    public void TheMiddleHeadsChargeEndsAtTheArenasEdge()
+    {
+        var a = Build(1);
+        Steps(2);
+        Touch(a.Boss, a.F.P1.TrapsActivator);
+        Until(() => a.Stage == GestionBoss.Etape.Etape1);
+        a.F.P1.Root.transform.position = new Vector3(0, 0, 60);
+        a.Boss.m_EtapeBoss = GestionBoss.Etape.Etape4;
+        a.Boss.EtapeFinalBoss = GestionBoss.EtapeFinal.Charge;
+        Until(() => GestionBoss.MidleHeadCanDeal);
+        Assert.InRange(Until(() => a.Heads[0].CanTakeDamages), 20, 35);
+        Assert.InRange(Vector3.Distance(new Vector3(0, 0, 5), a.Parts[0].transform.position), 21.5f, 22.1f);
+        NoErrors();
+    }
+
     static T Instantiate<T>(T o) where T : UnityEngine.Object => UnityEngine.Object.Instantiate(o);
 }
