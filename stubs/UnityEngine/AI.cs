@@ -33,12 +33,6 @@ namespace UnityEngine.AI
                 transform.rotation = angle <= max ? look : Quaternion.Slerp(from, look, max / angle);
             }
         }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (NavMeshAgent)original;
-            speed = o.speed; angularSpeed = o.angularSpeed; stoppingDistance = o.stoppingDistance; target = o.target; hasTarget = o.hasTarget;
-        }
     }
 
     public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }

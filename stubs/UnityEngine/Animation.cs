@@ -28,12 +28,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => Set(name, value);
         public void SetTrigger(string name) => Set(name, true);
         public void ResetTrigger(string name) => Set(name, false);
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (Animator)original;
-            parameters = new List<KeyValuePair<string, object>>(o.parameters); speed = o.speed;
-        }
     }
 
     public class Animation : Behaviour
@@ -45,6 +39,5 @@ namespace UnityEngine
         public bool Play(string animation) { playing = animation; return true; }
         public void Stop() => playing = null;
 
-        internal override void CopyFrom(Component original, Func<object, object> remap) => playing = ((Animation)original).playing;
     }
 }

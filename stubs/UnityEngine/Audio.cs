@@ -19,11 +19,5 @@ namespace UnityEngine
 
         internal override void Enable() { onEnableCalled = true; if (playOnAwake && clip != null) playing = true; }
         internal override void Disable() { onEnableCalled = false; playing = false; }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (AudioSource)original;
-            clip = (AudioClip)remap(o.clip); volume = o.volume; pitch = o.pitch; loop = o.loop; mute = o.mute; playOnAwake = o.playOnAwake;
-        }
     }
 }

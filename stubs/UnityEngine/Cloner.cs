@@ -32,7 +32,7 @@ namespace UnityEngine
             {
                 if (from is Behaviour fb) ((Behaviour)to).isEnabled = fb.isEnabled;
                 CopyFields(from, to, Remap);
-                to.CopyFrom(from, Remap);
+                if (from is Transform ft && to is Transform tt) { tt.localPosition = ft.localPosition; tt.localRotation = ft.localRotation; tt.localScale = ft.localScale; }
             }
             var t = root.transform;
             t.SetParentRaw(parent);
@@ -87,6 +87,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
                 case Array a:
                     var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) arr.SetValue(Copy(a.GetValue(i), map), i);

@@ -10,21 +10,8 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> calls = new List<Delegate>();
-        object owner;
 
         public void RemoveAllListeners() => calls.Clear();
-
-        // A cloned component gets the original's event object; on first use by another owner it takes
-        // its own copy with the same listeners, as a clone keeps the original's wiring but not its list.
-        internal T OwnedBy<T>(object who) where T : UnityEventBase
-        {
-            if (owner == null) owner = who;
-            if (owner == who) return (T)(object)this;
-            var copy = (T)MemberwiseClone();
-            copy.calls = new List<Delegate>(calls);
-            copy.owner = who;
-            return copy;
-        }
     }
 
     public class UnityEvent : UnityEventBase

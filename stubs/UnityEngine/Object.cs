@@ -99,8 +99,6 @@ namespace UnityEngine
         // Engine work of the stand-in's own components, done by the loop for components on active objects.
         internal virtual void EngineFixedStep() { }
         internal virtual void EngineUpdate() { }
-        // Copies the stand-in's own state from the original when the object is cloned.
-        internal virtual void CopyFrom(Component original, Func<object, object> remap) { }
 
         internal override void DestroyNow()
         {

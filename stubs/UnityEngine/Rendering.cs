@@ -51,12 +51,6 @@ namespace UnityEngine
             Rect r = pixelRect;
             return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
         }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (Camera)original;
-            fieldOfView = o.fieldOfView; depth = o.depth; nearClipPlane = o.nearClipPlane; farClipPlane = o.farClipPlane; rect = o.rect;
-        }
     }
 
     public class Renderer : Component
@@ -77,12 +71,6 @@ namespace UnityEngine
                 return shared;
             }
             set { shared = value; if (value != null) value.owner = this; }
-        }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (Renderer)original;
-            enabled = o.enabled; shared = o.shared;
         }
     }
 
@@ -146,12 +134,6 @@ namespace UnityEngine
     {
         public float intensity = 1f, range = 10f;
         public Color color = Color.white;
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (Light)original;
-            intensity = o.intensity; range = o.range; color = o.color;
-        }
     }
 
     public class ParticleSystem : Component
@@ -166,12 +148,6 @@ namespace UnityEngine
         public void Clear(bool withChildren = true) { }
 
         ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (ParticleSystem)original;
-            startSize = o.startSize; startSpeed = o.startSpeed; startLifetime = o.startLifetime; enableEmission = o.enableEmission; playing = o.playing;
-        }
     }
 
     public static class RenderSettings

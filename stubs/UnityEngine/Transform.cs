@@ -102,12 +102,6 @@ namespace UnityEngine
             parentT = p;
             p?.children.Add(this);
         }
-
-        internal override void CopyFrom(Component original, Func<object, object> remap)
-        {
-            var o = (Transform)original;
-            localPosition = o.localPosition; localRotation = o.localRotation; localScale = o.localScale;
-        }
     }
 
     public class RectTransform : Transform { }

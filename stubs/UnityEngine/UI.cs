@@ -30,18 +30,16 @@ namespace UnityEngine.UI
     public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
-        ButtonClickedEvent click = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => click = click?.OwnedBy<ButtonClickedEvent>(this); set => click = value; }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class Scrollbar : Selectable
     {
         public class ScrollEvent : UnityEvent<float> { }
-        ScrollEvent changed = new ScrollEvent();
+        public ScrollEvent onValueChanged = new ScrollEvent();
         float current;
         float handleSize = 0.2f;
 
-        public ScrollEvent onValueChanged { get => changed = changed?.OwnedBy<ScrollEvent>(this); set => changed = value; }
         public float size { get => handleSize; set => handleSize = Math.Clamp(value, 0f, 1f); }
         public float value
         {
