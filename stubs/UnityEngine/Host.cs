@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float time, deltaTime, unscaledDeltaTime, unscaledTime, fixedTime, timeSinceLevelLoad;
         public static float fixedDeltaTime = 0.02f, timeScale = 1f;
         public static int frameCount;
-        public static float realtimeSinceStartup => unscaledTime;
         internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = fixedTime = timeSinceLevelLoad = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
     }
 

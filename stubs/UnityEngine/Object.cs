@@ -125,7 +125,6 @@ namespace UnityEngine
                 if (value) Enable(); else Disable();
             }
         }
-        public bool isActiveAndEnabled => isEnabled && owner != null && owner.activeInHierarchy;
 
         internal virtual void Enable() { }
         internal virtual void Disable() { }

@@ -18,7 +18,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
-        public static string loadedLevelName => SceneManager.GetActiveScene().name;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static AsyncOperation LoadLevelAsync(int index) => SceneManager.LoadSceneAsync(index);
@@ -69,7 +68,6 @@ namespace UnityEngine.SceneManagement
         static int active = -1;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings => names.Count;
         public static Scene GetActiveScene() => new Scene { buildIndex = active, name = active >= 0 && active < names.Count ? names[active] : "" };
 
         internal static int IndexOf(string name)

@@ -34,35 +34,17 @@ namespace XInputDotNetPure
     // Kept as "is pressed" flags so that a default value has every button released.
     public struct GamePadButtons
     {
-        bool a, b, x, y, start, back, leftShoulder, rightShoulder, leftStick, rightStick, guide;
-        public GamePadButtons(bool a = false, bool b = false, bool x = false, bool y = false, bool start = false, bool back = false,
-            bool leftShoulder = false, bool rightShoulder = false, bool leftStick = false, bool rightStick = false, bool guide = false)
+        bool a, b, start, back, leftShoulder;
+        public GamePadButtons(bool a = false, bool b = false, bool start = false, bool back = false, bool leftShoulder = false)
         {
-            this.a = a; this.b = b; this.x = x; this.y = y; this.start = start; this.back = back; this.leftShoulder = leftShoulder;
-            this.rightShoulder = rightShoulder; this.leftStick = leftStick; this.rightStick = rightStick; this.guide = guide;
+            this.a = a; this.b = b; this.start = start; this.back = back; this.leftShoulder = leftShoulder;
         }
         static ButtonState S(bool pressed) => pressed ? ButtonState.Pressed : ButtonState.Released;
         public ButtonState A => S(a);
         public ButtonState B => S(b);
-        public ButtonState X => S(x);
-        public ButtonState Y => S(y);
         public ButtonState Start => S(start);
         public ButtonState Back => S(back);
         public ButtonState LeftShoulder => S(leftShoulder);
-        public ButtonState RightShoulder => S(rightShoulder);
-        public ButtonState LeftStick => S(leftStick);
-        public ButtonState RightStick => S(rightStick);
-        public ButtonState Guide => S(guide);
-    }
-
-    public struct GamePadDPad
-    {
-        bool up, down, left, right;
-        public GamePadDPad(bool up = false, bool down = false, bool left = false, bool right = false) { this.up = up; this.down = down; this.left = left; this.right = right; }
-        public ButtonState Up => up ? ButtonState.Pressed : ButtonState.Released;
-        public ButtonState Down => down ? ButtonState.Pressed : ButtonState.Released;
-        public ButtonState Left => left ? ButtonState.Pressed : ButtonState.Released;
-        public ButtonState Right => right ? ButtonState.Pressed : ButtonState.Released;
     }
 
     // default(GamePadState) is a disconnected pad: sticks and triggers 0, every button released.
@@ -72,23 +54,20 @@ namespace XInputDotNetPure
         GamePadThumbSticks sticks;
         GamePadTriggers triggers;
         GamePadButtons buttons;
-        GamePadDPad dPad;
 
         public GamePadState(bool isConnected = true, float leftX = 0, float leftY = 0, float rightX = 0, float rightY = 0,
-            float leftTrigger = 0, float rightTrigger = 0, GamePadButtons buttons = default, GamePadDPad dPad = default)
+            float leftTrigger = 0, float rightTrigger = 0, GamePadButtons buttons = default)
         {
             connected = isConnected;
             sticks = new GamePadThumbSticks(new GamePadThumbSticks.StickValue(leftX, leftY), new GamePadThumbSticks.StickValue(rightX, rightY));
             triggers = new GamePadTriggers(leftTrigger, rightTrigger);
             this.buttons = buttons;
-            this.dPad = dPad;
         }
 
         public bool IsConnected => connected;
         public GamePadThumbSticks ThumbSticks => sticks;
         public GamePadTriggers Triggers => triggers;
         public GamePadButtons Buttons => buttons;
-        public GamePadDPad DPad => dPad;
     }
 
     public static class GamePad
