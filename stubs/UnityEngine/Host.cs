@@ -8,10 +8,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledDeltaTime, unscaledTime, fixedTime, timeSinceLevelLoad;
+        public static float time, deltaTime, unscaledDeltaTime;
         public static float fixedDeltaTime = 0.02f, timeScale = 1f;
         public static int frameCount;
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = fixedTime = timeSinceLevelLoad = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
     }
 
     public static partial class Host
@@ -54,7 +54,6 @@ namespace UnityEngine
             foreach (var mb in Running().ToArray())
                 if (!mb.destroyed && mb.enabled && mb.owner.activeInHierarchy) Messages.EnsureStarted(mb);
             Time.unscaledDeltaTime = seconds;
-            Time.unscaledTime += seconds;
             float scaled = seconds * Time.timeScale;
             if (Time.timeScale > 0)
             {
@@ -62,7 +61,6 @@ namespace UnityEngine
                 while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
                 {
                     fixedAccumulator -= Time.fixedDeltaTime;
-                    Time.fixedTime += Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     Each("FixedUpdate");
                     foreach (var c in Engines(true).ToArray()) c.EngineFixedStep();
@@ -70,7 +68,6 @@ namespace UnityEngine
             }
             Time.deltaTime = scaled;
             Time.time += scaled;
-            Time.timeSinceLevelLoad += scaled;
             Each("Update");
             foreach (var c in Engines(false).ToArray()) c.EngineUpdate();
             foreach (var mb in Running().ToArray())

@@ -95,7 +95,6 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var go in Host.Objects.Where(g => g.transform.parent == null).ToArray()) go.DestroyNow();
             active = index;
-            Time.timeSinceLevelLoad = 0;
             sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         }
 
