@@ -24,10 +24,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => Set(name, value);
         public float GetFloat(string name) => Get<float>(name);
         public void SetFloat(string name, float value) => Set(name, value);
-        public int GetInteger(string name) => Get<int>(name);
-        public void SetInteger(string name, int value) => Set(name, value);
-        public void SetTrigger(string name) => Set(name, true);
-        public void ResetTrigger(string name) => Set(name, false);
     }
 
     public class Animation : Behaviour
@@ -37,7 +33,5 @@ namespace UnityEngine
         public bool isPlaying => playing != null;
         public bool IsPlaying(string name) => playing != null && playing == name;
         public bool Play(string animation) { playing = animation; return true; }
-        public void Stop() => playing = null;
-
     }
 }

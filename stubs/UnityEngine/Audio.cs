@@ -15,7 +15,6 @@ namespace UnityEngine
         // Nothing advances, so a source plays from Play (or from being enabled with playOnAwake and a clip) until Stop.
         public bool isPlaying => playing;
         public void Play() => playing = true;
-        public void Stop() => playing = false;
 
         internal override void Enable() { onEnableCalled = true; if (playOnAwake && clip != null) playing = true; }
         internal override void Disable() { onEnableCalled = false; playing = false; }

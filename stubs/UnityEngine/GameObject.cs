@@ -109,8 +109,6 @@ namespace UnityEngine
             return Host.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        public static GameObject FindGameObjectWithTag(string tag) => Host.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         internal override void DestroyNow()
         {

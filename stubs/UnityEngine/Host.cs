@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public static partial class Host
     {
-        internal class Pending { public MonoBehaviour target; public string method; public float at, repeat; }
+        internal class Pending { public MonoBehaviour target; public string method; public float at; }
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Pending> Invokes = new List<Pending>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
@@ -76,7 +76,7 @@ namespace UnityEngine
             foreach (var p in Invokes.ToArray())
             {
                 if (p.at > Time.time || !Invokes.Contains(p)) continue;
-                if (p.repeat > 0) p.at += p.repeat; else Invokes.Remove(p);
+                Invokes.Remove(p);
                 if (p.target) Messages.Call(p.target, p.method);
             }
             Each("LateUpdate");

@@ -43,7 +43,5 @@ namespace UnityEngine
     {
         static string Text(object message) => message == null ? "Null" : message.ToString();
         public static void Log(object message) => Console.WriteLine(Text(message));
-        public static void LogWarning(object message) => Console.WriteLine(Text(message));
-        public static void LogError(object message) => Console.WriteLine(Text(message));
     }
 }

@@ -21,15 +21,9 @@ namespace UnityEngine
             return co;
         }
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines) if (c.stack.Contains(routine)) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in routines) c.done = true; routines.Clear(); }
 
         public void Invoke(string methodName, float time) => Host.Invokes.Add(new Host.Pending { target = this, method = methodName, at = Time.time + time });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.Invokes.Add(new Host.Pending { target = this, method = methodName, at = Time.time + time, repeat = repeatRate });
-        public void CancelInvoke() => Host.Invokes.RemoveAll(p => p.target == this);
-        public void CancelInvoke(string methodName) => Host.Invokes.RemoveAll(p => p.target == this && p.method == methodName);
-        public bool IsInvoking(string methodName) => Host.Invokes.Any(p => p.target == this && p.method == methodName);
 
         public static void print(object message) => Debug.Log(message);
 

@@ -144,7 +144,6 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
         public void Play(bool withChildren = true) { foreach (var p in Systems(withChildren)) p.playing = true; }
-        public void Stop(bool withChildren = true) { foreach (var p in Systems(withChildren)) p.playing = false; }
         public void Clear(bool withChildren = true) { }
 
         ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
