@@ -71,8 +71,8 @@ public class StuffManager : MonoBehaviour
 			
 				_item.DPS = SetDPS(_item.DPS,_item.AttaqueCac//Dégat attaque, égale les dégâts en dur de l'arme de corps à corps
 					,_item.AttaqueSpeed);
-				// Returns 1 when the player's DPS is at least the item's, 2 when the item is
-				// higher.
+				// Returns 1 when the player's stored DPS is at least the item's, 2 when the item
+				// is higher.
 				NbValue = GetValue (PlayerManager.Player1.DPS,_item.DPS);
 
 			} else if (temp_iNumJoueur == 2) {

@@ -4,19 +4,6 @@ using UnityEngine;
 // its bounds in the camera's viewport, and its drawing through GUI.
 public static class Utils
 {
-    static Texture2D _whiteTexture;
-    public static Texture2D WhiteTexture
-    {
-        get
-        {
-            if (_whiteTexture == null)
-            {
-                _whiteTexture = Texture2D.whiteTexture;
-            }
-            return _whiteTexture;
-        }
-    }
-
     // Mouse positions start bottom-left; GUI rects start top-left.
     public static Rect GetScreenRect(Vector3 screenPosition1, Vector3 screenPosition2)
     {
@@ -44,7 +31,7 @@ public static class Utils
     public static void DrawScreenRect(Rect rect, Color color)
     {
         GUI.color = color;
-        GUI.DrawTexture(rect, WhiteTexture);
+        GUI.DrawTexture(rect, Texture2D.whiteTexture);
         GUI.color = Color.white;
     }
 
