@@ -45,7 +45,7 @@ namespace UnityEngine
         static GameObject Build(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
             var t = (Transform)Activator.CreateInstance(src.transform.GetType(), true);
-            var go = new GameObject(src.name, t, src.activeSelf) { tag = src.tag, layer = src.layer, hideFlags = src.hideFlags };
+            var go = new GameObject(src.name, t, src.activeSelf) { tag = src.tag, hideFlags = src.hideFlags };
             map[src] = go;
             map[src.transform] = t;
             pairs.Add((src.transform, t));

@@ -33,17 +33,19 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Running() =>
             Objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray())
                 .Where(b => b.enabled && !b.destroyed && b.owner.activeInHierarchy);
-        static IEnumerable<Component> Engines(bool fixedStep) =>
+        static IEnumerable<Component> Engines() =>
             Objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray())
                 .Where(c => !(c is MonoBehaviour) && !(c is Behaviour b && !b.enabled) && !c.destroyed);
 
+        // Sends the message to every running script, starting first those not started yet; with no
+        // message it only starts them.
         static void Each(string message)
         {
             foreach (var mb in Running().ToArray())
             {
                 if (mb.destroyed || !mb.enabled || !mb.owner.activeInHierarchy) continue;
                 Messages.EnsureStarted(mb);
-                if (!mb.destroyed && mb.enabled && mb.owner.activeInHierarchy) Messages.Call(mb, message);
+                if (message != null && !mb.destroyed && mb.enabled && mb.owner.activeInHierarchy) Messages.Call(mb, message);
             }
         }
 
@@ -51,8 +53,7 @@ namespace UnityEngine
         public static void Frame(float seconds = 1f / 60f)
         {
             LoadPendingScene();
-            foreach (var mb in Running().ToArray())
-                if (!mb.destroyed && mb.enabled && mb.owner.activeInHierarchy) Messages.EnsureStarted(mb);
+            Each(null);
             Time.unscaledDeltaTime = seconds;
             float scaled = seconds * Time.timeScale;
             if (Time.timeScale > 0)
@@ -63,19 +64,19 @@ namespace UnityEngine
                     fixedAccumulator -= Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     Each("FixedUpdate");
-                    foreach (var c in Engines(true).ToArray()) c.EngineFixedStep();
+                    foreach (var c in Engines().ToArray()) c.EngineFixedStep();
                 }
             }
             Time.deltaTime = scaled;
             Time.time += scaled;
             Each("Update");
-            foreach (var c in Engines(false).ToArray()) c.EngineUpdate();
+            foreach (var c in Engines().ToArray()) c.EngineUpdate();
             foreach (var mb in Running().ToArray())
                 foreach (var co in mb.routines.ToArray()) co.Step();
             foreach (var mb in Objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray()) mb.routines.RemoveAll(c => c.done);
             foreach (var p in Invokes.ToArray())
             {
-                if (p.at > Time.time || !Invokes.Contains(p)) continue;
+                if (p.at > Time.time) continue;
                 Invokes.Remove(p);
                 if (p.target) Messages.Call(p.target, p.method);
             }
@@ -83,7 +84,6 @@ namespace UnityEngine
             Each("OnGUI");
             foreach (var d in destroys.ToArray())
                 if (d.at <= Time.time) { destroys.Remove(d); if (d.obj) d.obj.DestroyNow(); }
-            Invokes.RemoveAll(p => !p.target);
             Time.frameCount++;
             Input.EndFrame();
         }

@@ -20,8 +20,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
-        public void StopAllCoroutines() { foreach (var c in routines) c.done = true; routines.Clear(); }
+        internal void StopAllCoroutines() { foreach (var c in routines) c.done = true; routines.Clear(); }
 
         public void Invoke(string methodName, float time) => Host.Invokes.Add(new Host.Pending { target = this, method = methodName, at = Time.time + time });
 
@@ -33,8 +32,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {

@@ -14,7 +14,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (var c in FindObjectsOfType<Camera>()) if (c.CompareTag("MainCamera")) return c;
+                foreach (var c in FindObjectsOfType<Camera>()) if (c.tag == "MainCamera") return c;
                 return null;
             }
         }
