@@ -19,9 +19,7 @@ namespace UnityEngine
     {
         public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
-        public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static AsyncOperation LoadLevelAsync(int index) => SceneManager.LoadSceneAsync(index);
-        public static AsyncOperation LoadLevelAsync(string name) => SceneManager.LoadSceneAsync(name);
         public static void Quit() => Host.QuitRequested = true;
         public static void OpenURL(string url) => Host.OpenedUrl = url;
     }
