@@ -271,22 +271,22 @@ public class ControllerJ2 : MonoBehaviour
                     {
                         if (CurrentColType == ColliderType.DIRT)
                         {
-                            GameObject TemporarySand = Instantiate(Camera.main.GetComponent<SoundsInGame>().DirtSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().DirtSounds.Length - 1)], this.transform);
+                            GameObject TemporarySand = Instantiate(Camera.main.GetComponent<SoundsInGame>().DirtSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().DirtSounds.Length)], this.transform);
                             TemporarySand.transform.localPosition = Vector3.zero;
                         }
                         else if (CurrentColType == ColliderType.GRASS)
                         {
-                            GameObject TemporaryGrass = Instantiate(Camera.main.GetComponent<SoundsInGame>().GrassSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().GrassSounds.Length - 1)], this.transform);
+                            GameObject TemporaryGrass = Instantiate(Camera.main.GetComponent<SoundsInGame>().GrassSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().GrassSounds.Length)], this.transform);
                             TemporaryGrass.transform.localPosition = Vector3.zero;
                         }
                         else if (CurrentColType == ColliderType.WOOD)
                         {
-                            GameObject TemporaryWood = Instantiate(Camera.main.GetComponent<SoundsInGame>().WoodSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().WoodSounds.Length - 1)], this.transform);
+                            GameObject TemporaryWood = Instantiate(Camera.main.GetComponent<SoundsInGame>().WoodSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().WoodSounds.Length)], this.transform);
                             TemporaryWood.transform.localPosition = Vector3.zero;
                         }
                         else if (CurrentColType == ColliderType.PAVEMENT)
                         {
-                            GameObject TemporaryPavement = Instantiate(Camera.main.GetComponent<SoundsInGame>().PavementSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().PavementSounds.Length - 1)], this.transform);
+                            GameObject TemporaryPavement = Instantiate(Camera.main.GetComponent<SoundsInGame>().PavementSounds[Random.Range(0, Camera.main.GetComponent<SoundsInGame>().PavementSounds.Length)], this.transform);
                             TemporaryPavement.transform.localPosition = Vector3.zero;
                         }
                             FootStepsTimer = 0;

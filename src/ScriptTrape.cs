@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Only stores the active flag that TrapAction sets; nothing reads it here.
+/// Opens the trapdoor through its Animator's "IsActive" once TrapAction sets the active flag.
 /// </summary>
 public class ScriptTrape : MonoBehaviour {
 
     private bool        Actif;
+    private Animator    _animTemp;
 
     public bool pActif
     {
@@ -14,12 +15,13 @@ public class ScriptTrape : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-
+        _animTemp = GetComponent<Animator>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        
+        if (Actif && !_animTemp.GetBool("IsActive"))
+            _animTemp.SetBool("IsActive", true);
     }
 }

@@ -395,14 +395,14 @@ public class SelectionUnite : MonoBehaviour
             if ((Vector3.Distance(goal.transform.position, this.gameObject.transform.position) < 1.2f && goal.tag == "Cabanne") || (Vector3.Distance(goal.transform.position, this.gameObject.transform.position) < 4 && goal.tag == "Forum"))
             {
                 CabanneRessource = false;
-                if (Bucheron)
+                if (bois > 0)
                 {
                     GestionRessources.iWood += bois;
                     bois = 0;
                     
                 }
 
-                if (Mineur)
+                if (stone > 0)
                 {
                     GestionRessources.iStone += stone;
                     stone = 0;

@@ -50,8 +50,10 @@ public class D6_TrapsTests : StandinTest
         Assert.False(anim.GetBool("IsActive"));
 
         var parts = Plate(true, true, true, true);
+        Assert.False(parts.trapdoor.GetBool("IsActive"));
         Enter(parts.plate, MakeAction(f.P1).gameObject);
         Steps(1);
+        Assert.True(parts.trapdoor.GetBool("IsActive"));
         Assert.False(parts.rock.GetComponent<Rigidbody>().isKinematic);
         Host.Run(0.25f);
         Assert.Equal(-32, Mathf.DeltaAngle(0, parts.ball.transform.eulerAngles.x), 1);
@@ -72,7 +74,7 @@ public class D6_TrapsTests : StandinTest
     }
 
     // A pressure plate wired to a trap with the kinds ticked; the trap holds the arrow wall, the ball and the trapdoor.
-    static (GameObject plate, GameObject rock, GameObject ball) Plate(bool rock, bool arrows, bool ball, bool trapdoor)
+    static (GameObject plate, GameObject rock, GameObject ball, Animator trapdoor) Plate(bool rock, bool arrows, bool ball, bool trapdoor)
     {
         var trap = Make("Trap", null, typeof(Rigidbody));
         trap.GetComponent<Rigidbody>().isKinematic = true;
@@ -88,14 +90,16 @@ public class D6_TrapsTests : StandinTest
         var boulet = Make("Ball", trap.transform).AddComponent<ScriptBoulet>();
         boulet.x = 2;
         Set(boulet, "TimeRotation", 60f);
-        Make("Trapdoor", trap.transform).AddComponent<ScriptTrape>();
+        var door = Make("Trapdoor", trap.transform);
+        door.AddComponent<Animator>();
+        door.AddComponent<ScriptTrape>();
         var plate = Trigger("Plate", "Untagged");
         plate.SetActive(false);
         Set(plate.AddComponent<ScriptsFile>(), "ObjectFile", trap);
         trap.SetActive(true);
         plate.SetActive(true);
         Steps(1);
-        return (plate, trap, boulet.gameObject);
+        return (plate, trap, boulet.gameObject, door.GetComponent<Animator>());
     }
 
     [Theory]

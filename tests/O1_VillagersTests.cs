@@ -210,4 +210,25 @@ public class O1_VillagersTests : StandinTest
         Assert.Equal(20, Carried(v, "bois"));
         NoErrors();
     }
+
+    [Fact]
+    public void TheLastLoadOfAVillagerWhoseOnlyTreeRanOutReachesTheStock()
+    {
+        var v = Villager(Vector3.zero);
+        var tree = Resource("Tree", new Vector3(5, 0, 0), life: 10);
+        var hut = Make("Hut", "Cabanne", new Vector3(5, 0, 6));
+        Start();
+        Click(0, v.transform.position);
+        Click(1, tree.transform.position);
+        Host.Run(2f);
+        Assert.False(tree);
+        Assert.Equal(10, Carried(v, "bois"));
+        RunUntil(() => GestionRessources.iWood != 1000);
+        Assert.Equal(1010, GestionRessources.iWood);
+        Assert.True(Dist(v, hut.transform) < 1.2f);
+        Assert.Equal(0, Carried(v, "bois"));
+        Host.Run(3f);
+        Assert.Equal(1010, GestionRessources.iWood);
+        NoErrors();
+    }
 }
