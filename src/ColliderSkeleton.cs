@@ -37,6 +37,7 @@ public class ColliderSkeleton : MonoBehaviour
     private static bool Player1CanShake;
     private static float Player2CurrentDelai;
     private static bool Player2CanShake;
+    private static float LastShakeStep;
 
     public bool m_bInvocBoss;
 
@@ -69,10 +70,13 @@ public class ColliderSkeleton : MonoBehaviour
         // Time.deltaTime in FixedUpdate gives the fixed step. With the defaults, 0.5 at speed 1
         // clears after 0.5 s, so a second hit within that time is ignored.
         m_fDelaiActualImunity -= m_SpeedImuDicrease * Time.deltaTime;
-		// Every ColliderSkeleton advances these shared timers, so with N skeletons alive the
-		// cooldown runs out N times faster.
-		Player1CurrentDelai += Time.deltaTime;
-		Player2CurrentDelai += Time.deltaTime;
+		// The shared timers advance once per physics step, however many skeletons are alive.
+		if (LastShakeStep != Time.fixedTime)
+		{
+			LastShakeStep = Time.fixedTime;
+			Player1CurrentDelai += Time.deltaTime;
+			Player2CurrentDelai += Time.deltaTime;
+		}
         // Once a flag is set, only a bolt shake clears it, so a player's first bolt after a quiet
         // spell always shakes.
         if(Player1CurrentDelai > DelaiShaking)

@@ -714,6 +714,7 @@ public class ControllerJ1 : MonoBehaviour {
 
                     m_fHPCurrent = HPMax;
                     AlreadyDone = false;
+                    AlreadyDoneAvantRez = false;
                     CurrentState = PlayerState.Alive;
 
                     SkeletonSetUp.SetActive(true);

@@ -76,12 +76,11 @@ public class DegatPlayer : MonoBehaviour
             TimerLerpColor += Time.deltaTime;
             if (TimerDecrease <= 0.0f)
             {
-                TimerLerpColor = 0;
-
                 // With hits still stacked, drop one and start another second; at zero the phase
                 // ends once the lerp factor reaches 1.
                 if (numFB > 0)
                 {
+                    TimerLerpColor = 0;
                     --numFB;
                     TimerDecrease = 1.0f;
                 }

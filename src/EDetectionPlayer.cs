@@ -24,9 +24,8 @@ public class EDetectionPlayer : MonoBehaviour
         {
             if (GetComponentInParent<Skeleton_Soldier>().Target != null)
             {
-                // GetComponents returns an array, never null, so this check passes whenever a
-                // target exists.
-                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponents<ControllerJ1>() != null)
+                // Only the activator of the player that the soldier targets sets the flag.
+                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponent<ControllerJ1>() != null)
                 {
                     GetComponentInParent<Skeleton_Soldier>().m_bDetectionAttack = true;
                 }
@@ -36,7 +35,7 @@ public class EDetectionPlayer : MonoBehaviour
         {
             if (GetComponentInParent<Skeleton_Soldier>().Target != null)
             {
-                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponents<ControllerJ2>() != null)
+                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponent<ControllerJ2>() != null)
                 {
                     GetComponentInParent<Skeleton_Soldier>().m_bDetectionAttack = true;
                 }
@@ -53,7 +52,7 @@ public class EDetectionPlayer : MonoBehaviour
         {
             if (GetComponentInParent<Skeleton_Soldier>().Target != null)
             {
-                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponents<ControllerJ1>() != null)
+                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponent<ControllerJ1>() != null)
                 {
                     GetComponentInParent<Skeleton_Soldier>().m_bDetectionAttack = false;
                 }
@@ -63,7 +62,7 @@ public class EDetectionPlayer : MonoBehaviour
         {
             if (GetComponentInParent<Skeleton_Soldier>().Target != null)
             {
-                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponents<ControllerJ2>() != null)
+                if (GetComponentInParent<Skeleton_Soldier>().Target.gameObject.GetComponent<ControllerJ2>() != null)
                 {
                     GetComponentInParent<Skeleton_Soldier>().m_bDetectionAttack = false;
                 }

@@ -896,7 +896,7 @@ public class GestionBoss : MonoBehaviour
                 for (int i = 0; i < NumToSpawn; i++)
                 {
                     // Random.Range with int arguments gives offsets from -15 to 14 on x and on z.
-                    GameObject go = Instantiate(SkeletonInvoc, m_GoSpawnSkeleton.transform.position + new Vector3(Random.Range(-15, 15), m_GoSpawnSkeleton.transform.position.y, Random.Range(-15, 15)), m_GoSpawnSkeleton.transform.rotation);
+                    GameObject go = Instantiate(SkeletonInvoc, m_GoSpawnSkeleton.transform.position + new Vector3(Random.Range(-15, 15), 0, Random.Range(-15, 15)), m_GoSpawnSkeleton.transform.rotation);
                     go.GetComponentInChildren<ColliderSkeleton>().m_bInvocBoss = true;
                     // SkeletonPresent is static and is only ever incremented here, so it never
                     // goes down in this class.

@@ -16,7 +16,7 @@ public class Gestion_Stuff : MonoBehaviour
     public GameObject target;
     [HideInInspector]
     public bool btargetting;
-    private int _i;
+    private int _i = -1;
     private bool isInstanciate = false;
     private bool isInstanciate2 = false;
     private bool isDestroy = false;
@@ -61,7 +61,7 @@ public class Gestion_Stuff : MonoBehaviour
 
 
     /// <summary>
-    /// Cac gives 0 and Distance gives 1. GetNewItem acts only on these two values.
+    /// Cac gives 0, Distance gives 1 and the other types -1. GetNewItem acts only on these two values.
     /// </summary>
     int GetTypeItem()
     {

@@ -27,7 +27,7 @@ public class Get_Stuff : MonoBehaviour {
 
     void Start()
     {
-        if (SetJoueur == "J1")
+        if (SetJoueur != "J2")
             _swapW = GameObject.Find("UI shared/SwapWeaponsJ1");
         else if (SetJoueur == "J2")
             _swapW = GameObject.Find("UI shared/SwapWeaponsJ2");
@@ -123,9 +123,7 @@ public class Get_Stuff : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider _coll){
-		// Exits are ignored while there is no target, so an item can stay in the list after it has
-		// left the trigger.
-		if (_coll.gameObject.tag == "Loot"&&TargetItem!=null) {
+		if (_coll.gameObject.tag == "Loot") {
 			L_Loot.Remove (_coll.gameObject);
 			GetRemoveList ();
 		}

@@ -116,6 +116,7 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
                 currentState = State.Goback;
                 bTargetting = false;
                 Target = null;
+                agent.speed = 3.5f;
             }
         }
         else if (Target.GetComponent<ControllerJ2>() != null)
@@ -166,6 +167,7 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
                 currentState = State.Goback;
                 bTargetting = false;
                 Target = null;
+                agent.speed = 3.5f;
             }
         }
         else
@@ -173,6 +175,7 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
             // Target has neither controller, so the skeleton gives up; Target itself is kept.
             currentState = State.Goback;
             bTargetting = false;
+            agent.speed = 3.5f;
         }
 
     }

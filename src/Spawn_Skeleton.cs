@@ -21,7 +21,10 @@ public class Spawn_Skeleton : MonoBehaviour
         {
             if (Skeleton != null)
             {
-                Skeleton2.SetActive(false);
+                if (Skeleton2 != null)
+                {
+                    Skeleton2.SetActive(false);
+                }
                 // After a versus round isInstanciated is false, so the first solo setup after it
                 // spawns a ragdoll at spawnRagSkeleton and calls DestructionsSkeleton on it once.
                 if (!isInstanciated)

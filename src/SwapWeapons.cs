@@ -64,10 +64,16 @@ public class SwapWeapons : MonoBehaviour {
             else if(Input.GetKeyDown(KeyCode.Space) && TimerSwap <= 0){
                 if (SetEtat_Swap == Etat_Swap.Cac)
                 {
+                    Img_Cac.GetComponent<UnityEngine.UI.Image>().sprite = Fondnoir;
+                    Img_Distance.GetComponent<UnityEngine.UI.Image>().sprite = FondBleu;
+                    ControllerJ1.m_aanime.SetBool("Crossbow", true);
                     SetEtat_Swap = Etat_Swap.Distance;
                 }
                 else
                 {
+                    Img_Cac.GetComponent<UnityEngine.UI.Image>().sprite = FondBleu;
+                    Img_Distance.GetComponent<UnityEngine.UI.Image>().sprite = Fondnoir;
+                    ControllerJ1.m_aanime.SetBool("Crossbow", false);
                     SetEtat_Swap = Etat_Swap.Cac;
                 }
                 TimerSwap = DelaySwap;}

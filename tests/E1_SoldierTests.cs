@@ -57,6 +57,8 @@ public class E1_SoldierTests : StandinTest
         var e = Enemy.Make(f, false, h.Position + new Vector3(0, 0, 3));
         Steps(2);
         Aggro(h, e);
+        Detect(f.Heroes[2 - n], e);
+        Assert.False(e.Soldier.m_bDetectionAttack);
         if (attacking) Detect(h, e);
         Steps(2);
         Assert.Equal(attacking ? "Attack" : "Chase", e.State);

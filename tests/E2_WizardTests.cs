@@ -49,7 +49,7 @@ public class E2_WizardTests : StandinTest
     }
 
     [Fact]
-    public void ForPlayerTwoTheSpellFliesWithoutTheAnimationAndADeadTargetIsDropped()
+    public void ForPlayerTwoTheSpellFliesWithoutTheAnimation()
     {
         var f = Build(2);
         var e = Enemy.Make(f, true, f.P2.Position + new Vector3(0, 0, 8));
@@ -61,11 +61,27 @@ public class E2_WizardTests : StandinTest
         Assert.Equal(-1, ball.GetComponent<Rigidbody>().velocity.z, 3);
         ball.SendMessage("OnTriggerEnter", Enemy.C(f.P2.TrapsActivator));
         Assert.Equal(80, f.P2.HP);
+        NoErrors();
+    }
 
-        ControllerJ2.CurrentState = ControllerJ2.PlayerState.Dead;
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void ADeadTargetIsDroppedAndTheWizardWalksHome(int n)
+    {
+        var f = Build(2);
+        var h = f.Heroes[n - 1];
+        var e = Enemy.Make(f, true, h.Position + new Vector3(0, 0, 8));
+        Steps(2);
+        h.Degat.SendMessage("OnTriggerStay", Enemy.C(e.Root));
+        Steps(2);
+        Assert.Equal(0, e.Agent.speed);
+        if (n == 1) ControllerJ1.CurrentState = ControllerJ1.PlayerState.Dead;
+        else ControllerJ2.CurrentState = ControllerJ2.PlayerState.Dead;
         Steps(1);
         Assert.Equal("Goback", e.State);
         Assert.Null(e.Wizard.Target);
+        Assert.Equal(3.5f, e.Agent.speed);
         NoErrors();
     }
 

@@ -102,7 +102,7 @@ public class E4_EnemyHitsTests : StandinTest
     public void SwordsShakeTheirPlayersCameraAtEachHitAndBoltsOncePerHalfSecond(int n)
     {
         var f = Build(2);
-        var enemies = Enumerable.Range(0, 5).Select(i => Enemy.Make(f, false, new Vector3(10 * i, 0, 5))).ToArray();
+        var enemies = Enumerable.Range(0, 6).Select(i => Enemy.Make(f, false, new Vector3(10 * i, 0, 5))).ToArray();
         var h = f.Heroes[n - 1];
         var cam = h.CameraObject.transform;
         Steps(2);
@@ -118,6 +118,8 @@ public class E4_EnemyHitsTests : StandinTest
         Assert.True(Shakes(enemies[1], h.SwordHitBox));
         Assert.False(Shakes(enemies[2], Object.Instantiate(h.Bolt)));
         Steps(6);
+        Assert.False(Shakes(enemies[5], Object.Instantiate(h.Bolt)));
+        Steps(18);
         Assert.True(Shakes(enemies[3], Object.Instantiate(h.Bolt)));
         Steps(1);
         Assert.False(Shakes(enemies[4], Object.Instantiate(h.Bolt)));

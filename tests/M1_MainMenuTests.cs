@@ -106,4 +106,12 @@ public class M1_MainMenuTests : MenuTest
         Assert.True(scene.Menu.Menu_Settings.activeSelf && scene.Menu.Menu_Quit.activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void WithoutASecondFighterSoloStillPlacesTheFirst()
+    {
+        var scene = StartMenu(s => s.Fighters.Skeleton2 = null);
+        Assert.Equal(scene.Fighters.spawnJoueur1.position, scene.Fighters.Skeleton.transform.position);
+        NoErrors();
+    }
 }

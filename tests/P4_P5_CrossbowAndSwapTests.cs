@@ -147,6 +147,8 @@ public class P4_P5_CrossbowAndSwapTests : StandinTest
         Host.SetKey(KeyCode.Space, false);
         Assert.True(PlayerManager.Player1.BowInHand);
         Assert.True(f.P1.Crossbow.activeSelf);
+        Assert.True(f.P1.Animator.GetBool("Crossbow"));
+        Assert.Same(f.Blue, f.P1.SlotDistance.sprite);
         NoErrors();
     }
 }

@@ -8,10 +8,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledDeltaTime;
+        public static float time, deltaTime, unscaledDeltaTime, fixedTime;
         public static float fixedDeltaTime = 0.02f, timeScale = 1f;
         public static int frameCount;
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = fixedTime = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
     }
 
     public static partial class Host
@@ -63,6 +63,7 @@ namespace UnityEngine
                 {
                     fixedAccumulator -= Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
+                    Time.fixedTime += Time.fixedDeltaTime;
                     Each("FixedUpdate");
                     foreach (var c in Engines().ToArray()) c.EngineFixedStep();
                 }
