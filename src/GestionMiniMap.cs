@@ -50,6 +50,10 @@ public class GestionMiniMap : MonoBehaviour
                     {
                         m_ImageRoom[i].GetComponent<RoomMiniMap>().AfficheHerse(true);
                     }
+                    else if (m_Room[i].GetComponent<InfoRoom>().SalleVide == true)
+                    {
+                        m_ImageRoom[i].GetComponent<RoomMiniMap>().AfficheHerse(false);
+                    }
                 }
             }
         }

@@ -5,13 +5,15 @@ public class MakeMeDisapearUnlit : MonoBehaviour
     public Material Mymat; //Notre matériel
     public bool bDisapearing;  //Si on disparait pas
     private float i = 1f;  //Transparence
+    private int AccountDisapear = 0; //Combien d'objet autour font disparaitre automatiquement ?
     public float DisparingVelocity = 0.01f; //Vitesse de disparition
     public float MinValue = 0.15f; //Valeur minimal avt de dispa, pas trop mdfier que il se cache à 100% si vous voulez
 
     void Start()
     {
-        // GetComponent does not return materials, so Mymat is not set here.
-        Mymat = GetComponent<Material>(); //On assigne notre matériel
+        // The renderer's own material takes the DisapearingUnlit shader once, here.
+        Mymat = GetComponent<MeshRenderer>().material; //On assigne notre matériel
+        Mymat.shader = Shader.Find("DisapearingUnlit");
     }
 
     /// <summary>
@@ -30,24 +32,31 @@ public class MakeMeDisapearUnlit : MonoBehaviour
 
         MeshRenderer Temp = GetComponent<MeshRenderer>();
 
-        // A new material from the DisapearingUnlit shader is made every frame, and its _Opacity
-        // takes i.
-        Temp.material = new Material(Shader.Find("DisapearingUnlit"));
+        // The material made in Start is reused every frame, and its _Opacity takes i.
+        Temp.material = Mymat;
         Temp.material.SetFloat("_Opacity", i);
 
         GetComponent<MeshRenderer>().material = Temp.material;
     }
 
     /// <summary>
-    /// Any trigger toggles fading, and leaving one ends it even if others still overlap.
+    /// Only "Disapear" triggers count, and fading lasts while at least one of them overlaps.
     /// </summary>
     void OnTriggerEnter(Collider Other)//Si on toucher un objet pour faire disparaitre
     {
-        bDisapearing = true;
+        if (Other.gameObject.tag == "Disapear")
+        {
+            AccountDisapear++;
+            bDisapearing = true;
+        }
     }
 
     void OnTriggerExit(Collider Other)//Si on arrete de toucher
     {
-        bDisapearing = false;
+        if (Other.gameObject.tag == "Disapear")
+        {
+            AccountDisapear--;
+            bDisapearing = AccountDisapear > 0;
+        }
     }
 }

@@ -35,9 +35,9 @@ public class ScriptBoulet : MonoBehaviour
 
   
 
-                // The absolute value of x+y+z counts the swing per frame; with x=2, y=0, z=-2 this
-                // sum is 0, so the direction would never flip.
-                float temp = x + y + z;
+                // The sizes of the three steps count the swing per frame, so steps of opposite signs
+                // do not cancel.
+                float temp = Mathf.Abs(x) + Mathf.Abs(y) + Mathf.Abs(z);
                 if (temp < 0) temp *= -1;
                 CurrentTimeRotation += temp;
             if (CurrentTimeRotation >= TimeRotation)

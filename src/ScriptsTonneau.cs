@@ -63,9 +63,9 @@ public class ScriptsTonneau : MonoBehaviour
                 }
             }
         }
-        // When no roll succeeds, this calls itself again until at least one item drops; if no item
-        // can ever drop, the recursion never ends.
-        if (m_iCurrentLoot == 0)
+        // When no roll succeeds, this calls itself again until at least one item drops, as long as
+        // the chest holds loot and some item has a drop rate.
+        if (m_iCurrentLoot == 0 && m_iLootMax > 0 && System.Array.Exists(m_TabGoLootPossible, l => l.GetComponent<Gestion_Stuff>().m_fTauxDrops > 0))
         {
             LootCoffre();
             m_bCoffreDestroy = false;

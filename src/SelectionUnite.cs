@@ -68,9 +68,9 @@ public class SelectionUnite : MonoBehaviour
     void LateUpdate()
     {
         // Animations
-        if (GetComponent<NavMeshAgent>().velocity.x > 0
-            || GetComponent<NavMeshAgent>().velocity.y > 0
-                || GetComponent<NavMeshAgent>().velocity.z > 0)
+        if (GetComponent<NavMeshAgent>().velocity.x != 0
+            || GetComponent<NavMeshAgent>().velocity.y != 0
+                || GetComponent<NavMeshAgent>().velocity.z != 0)
         {
             MyCharacter.GetComponent<Animation>().Play("Walk");
         }
@@ -138,6 +138,7 @@ public class SelectionUnite : MonoBehaviour
                         Mineur = false;
                         Bucheron = true;
                         PosRessource = true;
+                        CabanneRessource = false;
                     }
                 }
                 else if (hit.transform.tag == "Rock")
@@ -164,16 +165,23 @@ public class SelectionUnite : MonoBehaviour
                             Mineur = true;
                             Bucheron = false;
                             PosRessource = true;
+                            CabanneRessource = false;
                         }
                         else
                         {
-                            // On a full rock the unit stays a miner with PosRessource false, so
-                            // FonctionMineur picks the free rock nearest this one.
+                            // On a full rock the unit gives its slot back and stays a miner with
+                            // PosRessource false, so FonctionMineur picks the free rock nearest this
+                            // one.
+                            aStatTree = goal.transform.GetComponent<StatTree>();
+                            if ((aStatTree != null))
+                                goal.transform.gameObject.GetComponent<StatTree>().Ouvrier -= 1;
+
                             ZoneFarm = hit.transform.position;
 
                             Mineur = true;
                             Bucheron = false;
                             PosRessource = false;
+                            CabanneRessource = false;
                         }
                         
                     }
@@ -337,6 +345,8 @@ public class SelectionUnite : MonoBehaviour
                     TimerRecolte = 0;
                     if (bois >= 20)
                     {
+                        SaveRessource = goal;
+                        SavePosRessource = agent.destination;
                         PosCabanne = false;
                         CabanneRessource = true;
                     }

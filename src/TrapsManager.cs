@@ -59,9 +59,12 @@ public class TrapsManager : MonoBehaviour
             }
             else if (Traps_Type == "Pieux")
             {
-                GameObject partemp = Instantiate(ParticlePieux, transform);
-                partemp.transform.localPosition = Vector3.zero;
-                _animTemp.SetBool("IsActive", true);
+                if (!_animTemp.GetBool("IsActive"))
+                {
+                    GameObject partemp = Instantiate(ParticlePieux, transform);
+                    partemp.transform.localPosition = Vector3.zero;
+                    _animTemp.SetBool("IsActive", true);
+                }
             }
             
         }

@@ -77,6 +77,7 @@ public class D8_D9_ChestsAndCratesTests : StandinTest
     [InlineData(2, new[] { 100f, 100f, 100f }, new[] { "A", "B" })] // no more than the chest holds
     [InlineData(3, new[] { 0f, 100f, 0f }, new[] { "B" })]           // only the items whose roll is under their rate
     [InlineData(3, new[] { 0f, 0f, 1f }, new[] { "C" })]             // rolled again until something drops
+    [InlineData(3, new[] { 0f, 0f }, new string[0])]                 // nothing can drop: the chest opens empty
     public void TheChestDropsByTheRatesOfItsTable(int max, float[] rates, string[] dropped)
     {
         var f = Heroes();

@@ -101,7 +101,9 @@ public class O1_VillagersTests : StandinTest
         Assert.Equal(70, tree.LifeRessource);
 
         Click(1, new Vector3(-5, 0, 5));
-        Host.Run(4f);
+        Host.Run(1f);
+        Assert.True(v.MyCharacter.GetComponent<Animation>().IsPlaying("Walk"));
+        Host.Run(3f);
         Assert.Equal(home.transform.position, v.transform.position);
         Assert.Equal(70, tree.LifeRessource);
         NoErrors();
@@ -167,6 +169,11 @@ public class O1_VillagersTests : StandinTest
         Click(1, nearFree.transform.position);
         Assert.Equal(2, nearFree.Ouvrier);
         Assert.Equal(nearFree.ZoneFarm[1].position, w.GetComponent<NavMeshAgent>().destination);
+
+        // Sent on to the full rock, it gives its slot back and takes it again as the free one nearest.
+        Click(1, full.transform.position);
+        Host.Frame();
+        Assert.Equal(new[] { 1, 0, 2 }, new[] { full.Ouvrier, farFree.Ouvrier, nearFree.Ouvrier });
         NoErrors();
     }
 
@@ -208,6 +215,29 @@ public class O1_VillagersTests : StandinTest
         Host.Run(5f);
         Assert.Equal(90, next.LifeRessource);
         Assert.Equal(20, Carried(v, "bois"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AMinerSentToATreeOnItsWayToTheHutCutsThereDeliversBothAndGoesBackToTheTree()
+    {
+        var v = Villager(Vector3.zero);
+        var rock = Resource("Rock", new Vector3(-5, 0, 4), max: 1);
+        var tree = Resource("Tree", new Vector3(5, 0, 4));
+        Make("Hut", "Cabanne", new Vector3(0, 0, -8));
+        Start();
+        Click(0, v.transform.position);
+        Click(1, rock.transform.position);
+        RunUntil(() => Carried(v, "stone") == 20);
+        Host.Run(0.5f);
+        Click(1, tree.transform.position);
+        Host.Run(8f);
+        RunUntil(() => GestionRessources.iWood != 1000);
+        Assert.Equal(1020, GestionRessources.iWood);
+        Assert.Equal(1020, GestionRessources.iStone);
+        Host.Run(5f);
+        Assert.True(Dist(v, tree) < 1.2f);
+        Assert.Equal(80, rock.LifeRessource);
         NoErrors();
     }
 
