@@ -61,7 +61,7 @@ public class Gestion_Stuff : MonoBehaviour
 
 
     /// <summary>
-    /// Cac gives 0, Distance gives 1 and the other types -1. GetNewItem acts only on these two values.
+    /// Cac gives 0, Distance gives 1 and the other types -1. GetNewItem acts only on 0 and 1.
     /// </summary>
     int GetTypeItem()
     {

@@ -32,7 +32,7 @@ public class MakeMeDisapearUnlit : MonoBehaviour
 
         MeshRenderer Temp = GetComponent<MeshRenderer>();
 
-        // The material made in Start is reused every frame, and its _Opacity takes i.
+        // The material taken in Start is reused every frame, and its _Opacity takes i.
         Temp.material = Mymat;
         Temp.material.SetFloat("_Opacity", i);
 
