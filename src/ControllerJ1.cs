@@ -969,9 +969,8 @@ public class ControllerJ1 : MonoBehaviour {
         m_bPassagePont = false;
 
         Vector3 targetRot = Temp_targetRot.position - this.transform.position;
-        Quaternion TestRotation = Quaternion.LookRotation(targetRot);
 
-        transform.rotation = TestRotation;
+        transform.rotation = Quaternion.LookRotation(targetRot);
         GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
 
         m_GoTargetPont = Temp_target;

@@ -804,8 +804,7 @@ public class ControllerJ2 : MonoBehaviour
         // restart itself.
         m_bPassagePont = false;
         Vector3 relativePos = Temp_targetRot.position - transform.position;
-        Quaternion rotation = Quaternion.LookRotation(relativePos);
-        transform.rotation = rotation;
+        transform.rotation = Quaternion.LookRotation(relativePos);
 
         GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
         m_GoTargetPont = Temp_target;

@@ -29,7 +29,7 @@ public class GestionLoot : MonoBehaviour {
             var myRandom = Random.Range(0, 100);
             if (myRandom < m_TabLoot[i].GetComponent<Gestion_Stuff>().m_fTauxDrops && !m_bLoot)
             {
-                GameObject obj = Instantiate(m_TabLoot[i], trans.position, trans.rotation);
+                Instantiate(m_TabLoot[i], trans.position, trans.rotation);
 
                 m_bLoot = true;
             }

@@ -103,7 +103,7 @@ public class Hand : MonoBehaviour {
         m_bModificationViePlayer = true;
         CurrentHealth -= _damages;
         gameObject.GetComponent<Renderer>().material.color = colorred;
-        GameObject son = Instantiate(SoundHit);
+        Instantiate(SoundHit);
         curentHit = 0;
         
         // The stage check order matters. Testing Etape2 first means the hand that completes Etape1

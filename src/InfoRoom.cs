@@ -101,7 +101,7 @@ public class InfoRoom : MonoBehaviour
 
                         // The barrel is parented to the room prefab and placed on its chest spot,
                         // once per room.
-                        goTonneau = (GameObject)Instantiate(m_GoTonneau);
+                        goTonneau = Instantiate(m_GoTonneau);
 
                         goTonneau.transform.parent = infoRoom.transform;
 

@@ -160,8 +160,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
                     if (agent.velocity.magnitude == 0 && Target != null)
                     {
                         Vector3 direction = Target.transform.position - transform.position;
-                        Quaternion rotation = Quaternion.LookRotation(direction);
-                        transform.rotation = rotation;
+                        transform.rotation = Quaternion.LookRotation(direction);
                     }
 
                     if (m_bDetectionAttack == true && Target != null)
@@ -196,8 +195,7 @@ public class Skeleton_Soldier : MonoBehaviour, Skeletons_Abstract
                     if (agent.velocity.magnitude == 0 && Target != null)
                     {
                         Vector3 direction = Target.transform.position - transform.position;
-                        Quaternion rotation = Quaternion.LookRotation(direction);
-                        transform.rotation = rotation;
+                        transform.rotation = Quaternion.LookRotation(direction);
                     }
 
                     if (m_bDetectionAttack == true && Target != null)

@@ -4,7 +4,7 @@
 // main camera), DegatPlayer, trap activator, aim lock and pickup triggers, the animated skeleton with
 // swords, crossbow and its effects, the health bar and hit overlay, death and respawn prefabs, the
 // in-game menu, StuffManager, GestionLoot, Statics and the weapon UI. Prefabs sit under the inactive
-// "Prefabs" holder. Used read-only by the later issues' tests: add to it, do not change what is here.
+// "Prefabs" holder.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -19,8 +19,6 @@ namespace MathGeneric
         /// </summary>
         public static Vector3 Calc_Middle(Vector3[] Position)
         {
-            Vector3 retour;
-
             float x = 0f;
             float y = 0f;
 
@@ -33,9 +31,7 @@ namespace MathGeneric
             x = x / Position.Length;
             y = y / Position.Length;
             
-            retour = new Vector3(x, Position[0].y, y);
-
-            return retour;
+            return new Vector3(x, Position[0].y, y);
         }
 
         public static float GetFps()
