@@ -968,9 +968,9 @@ public class ControllerJ1 : MonoBehaviour {
 
         m_bPassagePont = false;
 
-        Vector3 targetRot = Temp_targetRot.position - this.transform.position;
+        Vector3 relativePos = Temp_targetRot.position - this.transform.position;
 
-        transform.rotation = Quaternion.LookRotation(targetRot);
+        transform.rotation = Quaternion.LookRotation(relativePos);
         GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
 
         m_GoTargetPont = Temp_target;

@@ -225,12 +225,12 @@ public class ControllerJ2 : MonoBehaviour
             if (m_bRouladeActif)
             {      
 
-                Vector3 ThirdCameraPosition = TargetMovement.transform.position - transform.position;
-                ThirdCameraPosition.Normalize();
+                Vector3 direction = TargetMovement.transform.position - transform.position;
+                direction.Normalize();
                 // The roll moves along the direction stored from the last movement step, not the
                 // current target. A roll from standing uses whatever direction was stored before.
-                ThirdCameraPosition = DestinationBeforeRoulade;
-                GetComponent<Rigidbody>().velocity = ThirdCameraPosition * SpeedMovement * PuissanceEsquive;
+                direction = DestinationBeforeRoulade;
+                GetComponent<Rigidbody>().velocity = direction * SpeedMovement * PuissanceEsquive;
 
             }
             else
@@ -292,10 +292,10 @@ public class ControllerJ2 : MonoBehaviour
                             FootStepsTimer = 0;
                         
                     }
-                    Vector3 ThirdCameraPosition = TargetMovement.transform.position - transform.position;
-                    ThirdCameraPosition.Normalize();
-                    DestinationBeforeRoulade = ThirdCameraPosition;
-                    GetComponent<Rigidbody>().velocity = ThirdCameraPosition * SpeedMovement;
+                    Vector3 direction = TargetMovement.transform.position - transform.position;
+                    direction.Normalize();
+                    DestinationBeforeRoulade = direction;
+                    GetComponent<Rigidbody>().velocity = direction * SpeedMovement;
                 }
                 else
                 {
@@ -315,42 +315,42 @@ public class ControllerJ2 : MonoBehaviour
     /// </summary>
     void TestDirectionMarhce()
     {
-        float distance_minMetah = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
+        float distanceUpL = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
         int iL = 0;
-        float distance_minMetah2 = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
+        float distanceUpR = Vector2.Distance(new Vector2(0, 1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
         int iR = 0;
 
-        float FirstDistanceL = distance_minMetah;
-        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < distance_minMetah)
+        float minDistanceL = distanceUpL;
+        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < distanceUpL)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
+            minDistanceL = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 1;
         }
-        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < FirstDistanceL)
+        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < minDistanceL)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
+            minDistanceL = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 2;
         }
-        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < FirstDistanceL)
+        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y)) < minDistanceL)
         {
-            FirstDistanceL = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
+            minDistanceL = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Left.Y));
             iL = 3;
         }
 
-        float FirstDistanceR = distance_minMetah2;
-        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < distance_minMetah2)
+        float minDistanceR = distanceUpR;
+        if (Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < distanceUpR)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
+            minDistanceR = Vector2.Distance(new Vector2(1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 1;
         }
-        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < FirstDistanceR)
+        if (Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < minDistanceR)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
+            minDistanceR = Vector2.Distance(new Vector2(0, -1), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 2;
         }
-        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < FirstDistanceR)
+        if (Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y)) < minDistanceR)
         {
-            FirstDistanceR = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
+            minDistanceR = Vector2.Distance(new Vector2(-1, 0), new Vector2(GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.X, GamePad.GetState(PlayerIndex.Two).ThumbSticks.Right.Y));
             iR = 3;
         }
 
@@ -588,8 +588,8 @@ public class ControllerJ2 : MonoBehaviour
 
                 SkeletonSetUp.SetActive(false);
 
-                GameObject TimerSmokeParent = Instantiate(m_GoPartiDead);
-                TimerSmokeParent.transform.position = transform.position;
+                GameObject particuleDead = Instantiate(m_GoPartiDead);
+                particuleDead.transform.position = transform.position;
 
                 GameObject SkelExplosion = Instantiate(SkeletonSpawExplosion, SkeletonSetUp.transform.position, SkeletonSetUp.transform.rotation);
                 SkelExplosion.GetComponent<EnableFalling>().DestructionsSkeleton();
@@ -619,8 +619,8 @@ public class ControllerJ2 : MonoBehaviour
                 CurrentState = PlayerState.Alive;
                 SkeletonSetUp.SetActive(true);
 
-                GameObject TimerSmoke = Instantiate(m_GoPartiResu);
-                TimerSmoke.transform.position = gameObject.transform.position;
+                GameObject particuleResu = Instantiate(m_GoPartiResu);
+                particuleResu.transform.position = gameObject.transform.position;
 
                 ResurrectionTimer = 0;
 
@@ -666,18 +666,18 @@ public class ControllerJ2 : MonoBehaviour
 
     public void ShootCarreau()
     {
-        GameObject TemporarySoldier = Instantiate(CarreauPref);
+        GameObject Shoot = Instantiate(CarreauPref);
         // A bolt aims straight at the locked target when there is one, and otherwise flies the way
         // the player faces.
         if(TargetSkeleton!=null)
         {
-            TemporarySoldier.transform.forward = (TargetSkeleton.transform.position - transform.position).normalized;
+            Shoot.transform.forward = (TargetSkeleton.transform.position - transform.position).normalized;
         }
         else
         {
-            TemporarySoldier.transform.rotation = transform.rotation;
+            Shoot.transform.rotation = transform.rotation;
         }
-        TemporarySoldier.transform.position = m_stgCrossbow.transform.position;
+        Shoot.transform.position = m_stgCrossbow.transform.position;
         if (is3Carreaux)
         {
             // Each call with the upgrade on re-arms the follow-up volley. Calling it from the
@@ -690,15 +690,15 @@ public class ControllerJ2 : MonoBehaviour
         // heading. With both upgrades, each of the three volley shots fires three bolts.
         if(isCone)
         {
-            GameObject TemporarySoldier2 = Instantiate(CarreauPref); 
-            GameObject TemporarySoldier3 = Instantiate(CarreauPref);
-            TemporarySoldier2.transform.position = m_stgCrossbow.transform.position;
-            TemporarySoldier3.transform.position = m_stgCrossbow.transform.position;
-            TemporarySoldier2.transform.forward = TemporarySoldier.transform.forward;
-            TemporarySoldier3.transform.forward = TemporarySoldier.transform.forward;
+            GameObject _AddedShoot1 = Instantiate(CarreauPref); 
+            GameObject _AddedShoot2 = Instantiate(CarreauPref);
+            _AddedShoot1.transform.position = m_stgCrossbow.transform.position;
+            _AddedShoot2.transform.position = m_stgCrossbow.transform.position;
+            _AddedShoot1.transform.forward = Shoot.transform.forward;
+            _AddedShoot2.transform.forward = Shoot.transform.forward;
 
-            TemporarySoldier2.transform.Rotate(Vector3.up, -30);
-            TemporarySoldier3.transform.Rotate(Vector3.up, 30);
+            _AddedShoot1.transform.Rotate(Vector3.up, -30);
+            _AddedShoot2.transform.Rotate(Vector3.up, 30);
 
         }
     }

@@ -576,8 +576,8 @@ public class GestionBoss : MonoBehaviour
                     // The shadow appears under the hand at about 20% opacity (50/255). It then
                     // gains 0.025 alpha on every tick of the descent.
                     ShadowHandD.transform.position = new Vector3(m_GoTSkeleton[NumMain].transform.position.x, ShadowHandD.transform.position.y, m_GoTSkeleton[NumMain].transform.position.z);
-                    Color z = ShadowHandD.GetComponent<Renderer>().material.color;
-                    ShadowHandD.GetComponent<Renderer>().material.color = new Color(z.r, z.g, z.b, 50f / 255);
+                    Color shadowColor = ShadowHandD.GetComponent<Renderer>().material.color;
+                    ShadowHandD.GetComponent<Renderer>().material.color = new Color(shadowColor.r, shadowColor.g, shadowColor.b, 50f / 255);
                     ShadowHandD.SetActive(true);
                 }
             }
@@ -614,8 +614,8 @@ public class GestionBoss : MonoBehaviour
                 {
                     m_GoTSkeleton[NumMain].transform.position = new Vector3(m_GoTSkeleton[NumMain].transform.position.x, m_GoTSkeleton[NumMain].transform.position.y - 25 * Time.deltaTime, m_GoTSkeleton[NumMain].transform.position.z);
 
-                    Color z = ShadowHandD.GetComponent<Renderer>().material.color;
-                    ShadowHandD.GetComponent<Renderer>().material.color = new Color(z.r, z.g, z.b, z.a + 0.025f);
+                    Color shadowColor = ShadowHandD.GetComponent<Renderer>().material.color;
+                    ShadowHandD.GetComponent<Renderer>().material.color = new Color(shadowColor.r, shadowColor.g, shadowColor.b, shadowColor.a + 0.025f);
                 }
                 else
                 {
@@ -740,8 +740,8 @@ public class GestionBoss : MonoBehaviour
                 {
                     m_TaperBossG = Taper.Deplacement;
                     ShadowHandG.transform.position = new Vector3(m_GoTSkeleton[NumMain].transform.position.x, ShadowHandG.transform.position.y, m_GoTSkeleton[NumMain].transform.position.z);
-                    Color z = ShadowHandG.GetComponent<Renderer>().material.color;
-                    ShadowHandG.GetComponent<Renderer>().material.color = new Color(z.r, z.g, z.b, 50f / 255);
+                    Color shadowColor = ShadowHandG.GetComponent<Renderer>().material.color;
+                    ShadowHandG.GetComponent<Renderer>().material.color = new Color(shadowColor.r, shadowColor.g, shadowColor.b, 50f / 255);
                     ShadowHandG.SetActive(true);
                 }
             }
@@ -768,8 +768,8 @@ public class GestionBoss : MonoBehaviour
                 {
                     m_GoTSkeleton[NumMain].transform.position = new Vector3(m_GoTSkeleton[NumMain].transform.position.x, m_GoTSkeleton[NumMain].transform.position.y - 25 * Time.deltaTime, m_GoTSkeleton[NumMain].transform.position.z);
 
-                    Color z = ShadowHandG.GetComponent<Renderer>().material.color;
-                    ShadowHandG.GetComponent<Renderer>().material.color = new Color(z.r, z.g, z.b, z.a + 0.025f);
+                    Color shadowColor = ShadowHandG.GetComponent<Renderer>().material.color;
+                    ShadowHandG.GetComponent<Renderer>().material.color = new Color(shadowColor.r, shadowColor.g, shadowColor.b, shadowColor.a + 0.025f);
                 }
                 else
                 {
@@ -990,8 +990,8 @@ public class GestionBoss : MonoBehaviour
                 DirPos1 = (TargetPos - m_GoTSkeleton[1].transform.position).normalized;
                 // The look point uses the head's own height, so the head only turns around the
                 // vertical axis.
-                Vector3 vector = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[1].transform.position.y, m_GoTarget.transform.position.z);
-                m_GoTSkeleton[1].transform.LookAt(vector);
+                Vector3 lookTarget = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[1].transform.position.y, m_GoTarget.transform.position.z);
+                m_GoTSkeleton[1].transform.LookAt(lookTarget);
             }
             else if (TimerChargementTeteD >= 3 && TimerChargementTeteD < 4)
             {
@@ -1076,8 +1076,8 @@ public class GestionBoss : MonoBehaviour
                 }
 
                 DirPos2 = (TargetPos - m_GoTSkeleton[2].transform.position).normalized;
-                Vector3 vector = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[2].transform.position.y, m_GoTarget.transform.position.z);
-                m_GoTSkeleton[2].transform.LookAt(vector);
+                Vector3 lookTarget = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[2].transform.position.y, m_GoTarget.transform.position.z);
+                m_GoTSkeleton[2].transform.LookAt(lookTarget);
             }
             else if (TimerChargementTeteG >= 3 && TimerChargementTeteG <= 4)
             {
@@ -1162,8 +1162,8 @@ public class GestionBoss : MonoBehaviour
                     }
 
                     DirPos1 = (TargetPos - m_GoTSkeleton[1].transform.position).normalized;
-                    Vector3 vector = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[1].transform.position.y, m_GoTarget.transform.position.z);
-                    m_GoTSkeleton[1].transform.LookAt(vector);
+                    Vector3 lookTarget = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[1].transform.position.y, m_GoTarget.transform.position.z);
+                    m_GoTSkeleton[1].transform.LookAt(lookTarget);
                 }
                 else if (TimerChargementTeteD >= 3 && TimerChargementTeteD < 4)
                 {
@@ -1243,8 +1243,8 @@ public class GestionBoss : MonoBehaviour
 
 
                     DirPos2 = (TargetPos - m_GoTSkeleton[2].transform.position).normalized;
-                    Vector3 vector = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[2].transform.position.y, m_GoTarget.transform.position.z);
-                    m_GoTSkeleton[2].transform.LookAt(vector);
+                    Vector3 lookTarget = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[2].transform.position.y, m_GoTarget.transform.position.z);
+                    m_GoTSkeleton[2].transform.LookAt(lookTarget);
                 }
                 else if (TimerChargementTeteG >= 3 && TimerChargementTeteG < 4)
                 {
@@ -1332,8 +1332,8 @@ public class GestionBoss : MonoBehaviour
                 // DirPos1 is shared with the right head. This is possible because the right head
                 // is gone by the time this runs.
                 DirPos1 = (TargetPos - m_GoTSkeleton[0].transform.position).normalized;
-                Vector3 vector = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[0].transform.position.y, m_GoTarget.transform.position.z);
-                m_GoTSkeleton[0].transform.LookAt(vector);
+                Vector3 lookTarget = new Vector3(m_GoTarget.transform.position.x, m_GoTSkeleton[0].transform.position.y, m_GoTarget.transform.position.z);
+                m_GoTSkeleton[0].transform.LookAt(lookTarget);
             }
             else if (TimerChargementTeteM >= 3 && TimerChargementTeteM <= 4)
             {

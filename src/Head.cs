@@ -148,10 +148,10 @@ public class Head : MonoBehaviour {
             {
                 nbHeadAlive--;
                 m_goLife.SetActive(false);
-                GameObject ExplosionBossleft = Instantiate(ExplosionBoss);
+                GameObject explosion = Instantiate(ExplosionBoss);
                 // Only the explosion height is offset from the parent position, by -29.45 units on
                 // y.
-                ExplosionBossleft.transform.localPosition = new Vector3(transform.parent.transform.position.x, transform.parent.transform.position.y -29.45f, transform.parent.transform.position.z);
+                explosion.transform.localPosition = new Vector3(transform.parent.transform.position.x, transform.parent.transform.position.y -29.45f, transform.parent.transform.position.z);
 
                 Destroy(gameObject.transform.parent.gameObject);
             }
@@ -339,8 +339,8 @@ public class Head : MonoBehaviour {
         {
             if (!m_binstantiaExplosion)
             {
-                GameObject ExplosionBossleft = Instantiate(ExplosionBoss, transform.parent.transform);
-                ExplosionBossleft.transform.localPosition = new Vector3(0, -4.45f, 0);
+                GameObject explosion = Instantiate(ExplosionBoss, transform.parent.transform);
+                explosion.transform.localPosition = new Vector3(0, -4.45f, 0);
                 m_binstantiaExplosion = true;
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
             }

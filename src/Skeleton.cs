@@ -148,8 +148,8 @@ public class Skeleton : MonoBehaviour
         agent.speed = 1.0f;
         // Each step has an 9 in 10000 chance of dropping to Idle, since values 9991 to 9999 pass.
         // At the usual 50 physics steps per second, that averages about 22 s of wandering.
-        int boolMaster = Random.Range(0, 10000);
-        if (boolMaster > 9990)
+        int roll = Random.Range(0, 10000);
+        if (roll > 9990)
         {
             currentState = State.Idle;
             agent.destination=transform.position;

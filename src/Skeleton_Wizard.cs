@@ -205,11 +205,11 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
         {
             float distance = Vector3.Distance(transform.position, Target.transform.position);
 
-            Vector3 TargetDist = transform.position - Target.transform.position;
-            TargetDist = Vector3.Normalize(TargetDist);
-            TargetDist = transform.position + (TargetDist *3);
+            Vector3 FleeTarget = transform.position - Target.transform.position;
+            FleeTarget = Vector3.Normalize(FleeTarget);
+            FleeTarget = transform.position + (FleeTarget *3);
 
-            agent.SetDestination(TargetDist);
+            agent.SetDestination(FleeTarget);
             agent.speed = 3.5f;
             if (distance > DistanceWizardFear*1.2)
             {
@@ -250,9 +250,9 @@ public class Skeleton_Wizard : MonoBehaviour, Skeletons_Abstract
     {
         agent.SetDestination(transform.position + (transform.forward * 1 + transform.right * Random.Range(-2.8f, 2.8f)));
         agent.speed = 1;
-        int n = Random.Range(0, 10000);
+        int roll = Random.Range(0, 10000);
 
-        if (n > 9990)
+        if (roll > 9990)
         {
             currentState = State.Idle;
             agent.destination = transform.position;
