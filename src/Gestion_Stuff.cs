@@ -16,7 +16,7 @@ public class Gestion_Stuff : MonoBehaviour
     public GameObject target;
     [HideInInspector]
     public bool btargetting;
-    private int _i = -1;
+    private int _typeItem = -1;
     private bool isInstanciate = false;
     private bool isInstanciate2 = false;
     private bool isDestroy = false;
@@ -67,20 +67,20 @@ public class Gestion_Stuff : MonoBehaviour
     {
         if (ItemIs == TypeItem.Cac)
         {
-            _i = 0;
+            _typeItem = 0;
         }
         else if (ItemIs == TypeItem.Distance)
         {
-            _i = 1;
+            _typeItem = 1;
         }
-        return _i;
+        return _typeItem;
     }
     
     /// <summary>
     /// Only players 1 and 2 receive stats. Any call still starts the pickup flight and shows
     /// Img_Inventaire in the given image.
     /// </summary>
-    public void RecupStuff(int temp_iNumJoueur, GameObject _go, Image _sprite, bool _b)
+    public void RecupStuff(int temp_iNumJoueur, GameObject _target, Image _image, bool _targetting)
     {
        if (temp_iNumJoueur == 1)
         {
@@ -90,9 +90,9 @@ public class Gestion_Stuff : MonoBehaviour
         {
             GetNewItem(2);
         }
-        target = _go;
-        btargetting = _b;
-        _sprite.sprite = Img_Inventaire;
+        target = _target;
+        btargetting = _targetting;
+        _image.sprite = Img_Inventaire;
     }
   
     void GetNewItem(int temp_iNumJoueur)

@@ -100,10 +100,10 @@ public class Get_Stuff : MonoBehaviour {
 			// only when the target actually changes.
 			if (TargetItem != null) {//instaciate UI of item
 				TargetItem.GetComponent<Gestion_Stuff> ().NearInstanciateUI ();
-				GameObject temp = TargetItem;
+				GameObject previousTarget = TargetItem;
 				TargetItem = L_Loot [TabIndiceItem];
-				if (temp != TargetItem)//destroy UI of item
-					temp.GetComponent<Gestion_Stuff> ().Destroy_UI ();
+				if (previousTarget != TargetItem)//destroy UI of item
+					previousTarget.GetComponent<Gestion_Stuff> ().Destroy_UI ();
 			} else {
 				TargetItem = L_Loot [TabIndiceItem];
 			}
@@ -130,7 +130,7 @@ public class Get_Stuff : MonoBehaviour {
 	}
 
 	void GetRemoveList(){//recherche le prochain (Objet le plus près) dans le trigger
-		int a = 0;
+		int TabIndiceItem = 0;
 		if (L_Loot.Count > 0) {
 			tempDist = Mathf.Infinity;
 			for (int i = 0; i < L_Loot.Count; i++) {
@@ -138,12 +138,12 @@ public class Get_Stuff : MonoBehaviour {
 					distanceItem = Vector3.Distance (L_Loot [i].transform.position, transform.position);
 				if (distanceItem < tempDist) {
 					tempDist = distanceItem;
-					a = i;
+					TabIndiceItem = i;
 				}
 			}
 			// With an empty list the target is cleared, so Get_Item does nothing until new loot
 			// comes in.
-			TargetItem = L_Loot [a];
+			TargetItem = L_Loot [TabIndiceItem];
 		} else {
 			TargetItem = null;
 		}

@@ -26,7 +26,7 @@ public class InfoRoom : MonoBehaviour
 
     //Map : Salle Vide
     public bool SalleVide;
-    private bool test;
+    private bool m_bVisited;
 
     //Salle
     [SerializeField]
@@ -61,7 +61,7 @@ public class InfoRoom : MonoBehaviour
 
         //Map : Variable si la salle est vide
         SalleVide = false;
-        test = false;
+        m_bVisited = false;
     }
 	
 	// Update is called once per frame
@@ -115,7 +115,7 @@ public class InfoRoom : MonoBehaviour
                     }
                 }
                 //Map : Vérification pour bien affiché la salle lorsque son nombre d'ennemis est à zéro
-                else if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob != null && test)
+                else if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob != null && m_bVisited)
                 {
                     if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob.transform.childCount == 0)
                     {
@@ -174,7 +174,7 @@ public class InfoRoom : MonoBehaviour
             }
 
             //Map : Vérification pour bien affiché la salle lorsque son nombre d'ennemis est à zéro
-            if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob != null && test)
+            if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob != null && m_bVisited)
             {
                 if (infoRoom.GetComponent<CreateWallMap>().EmplacementMob.transform.childCount == 0)
                 {
@@ -205,7 +205,7 @@ public class InfoRoom : MonoBehaviour
 
             // Set by either player and never cleared here, so the emptiness check runs only after
             // first entry.
-            test = true;
+            m_bVisited = true;
         }
     }
 

@@ -21,7 +21,7 @@ public class LightShaking : MonoBehaviour
     private float MovementAutorizedy = 0;
     [SerializeField]
     private float MovementAutorizedz = 0;
-    float i;
+    float LerpFactor;
 
     // Use this for initialization
     void Start()
@@ -29,24 +29,24 @@ public class LightShaking : MonoBehaviour
         // The starting intensity is the centre the flicker swings around.
         Intensity = GetComponent<Light>().intensity;
         PositionInitiale = transform.position;
-        i = 0;
+        LerpFactor = 0;
     }
 
     void FixedUpdate()
     {
         ActualDelaiMove += Time.deltaTime;
-        // i grows by half the step time and wraps at 1, so the lerp factor cycles every two
+        // LerpFactor grows by half the step time and wraps at 1, so the lerp factor cycles every two
         // seconds; after 1.2 s it is 0.6.
-        i += Time.deltaTime * 0.5f;
-        if (i > 1)
-            i = 0;
+        LerpFactor += Time.deltaTime * 0.5f;
+        if (LerpFactor > 1)
+            LerpFactor = 0;
         // A new target is picked at most once per DelaiMoveLight, always within the allowed
         // offsets of the start position, so the light never drifts out of that box.
         if (ActualDelaiMove > DelaiMoveLight)
         {
             ActualDelaiMove = 0;
             Vector3 newpos = new Vector3(PositionInitiale.x + Random.Range(-(MovementAutorizedx), MovementAutorizedx), PositionInitiale.y + Random.Range(-(MovementAutorizedy), MovementAutorizedy), PositionInitiale.z + Random.Range(-(MovementAutorizedz), MovementAutorizedz));
-            transform.position = Vector3.Lerp(transform.position, newpos, i);
+            transform.position = Vector3.Lerp(transform.position, newpos, LerpFactor);
 
         }
 

@@ -5,7 +5,7 @@ public class MakeMeDisapear : MonoBehaviour
     public Material Mymat; //Notre matériel
    
     public bool bDisapearing;  //Si on disparait pas
-    private float i = 1f;  //Transparence
+    private float Opacity = 1f;  //Transparence
     /// <summary>
     /// Counts overlapping "Disapear" triggers, so the object stays faded while at least one is
     /// still inside.
@@ -34,14 +34,14 @@ public class MakeMeDisapear : MonoBehaviour
             bDisapearing  = false; //Si il y en a pas, on ne disparait plus
         }
 
-        // i moves between MinValue and 1, but only the material alpha is drawn here.
-        if (bDisapearing == true && i > this.MinValue)
+        // Opacity moves between MinValue and 1, but only the material alpha is drawn here.
+        if (bDisapearing == true && Opacity > this.MinValue)
         {
-            i -= this.DisparingVelocity;
+            Opacity -= this.DisparingVelocity;
         }
-        else if (bDisapearing == false && i < 1.0f) //Si l'objet cherché ne touche plus le box collider, on le fait réapparaitre
+        else if (bDisapearing == false && Opacity < 1.0f) //Si l'objet cherché ne touche plus le box collider, on le fait réapparaitre
         {
-            i += this.DisparingVelocity;
+            Opacity += this.DisparingVelocity;
         }
 
         if(bDisapearing == true)

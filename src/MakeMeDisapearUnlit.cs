@@ -4,7 +4,7 @@ public class MakeMeDisapearUnlit : MonoBehaviour
 {
     public Material Mymat; //Notre matériel
     public bool bDisapearing;  //Si on disparait pas
-    private float i = 1f;  //Transparence
+    private float Opacity = 1f;  //Transparence
     private int AccountDisapear = 0; //Combien d'objet autour font disparaitre automatiquement ?
     public float DisparingVelocity = 0.01f; //Vitesse de disparition
     public float MinValue = 0.15f; //Valeur minimal avt de dispa, pas trop mdfier que il se cache à 100% si vous voulez
@@ -21,22 +21,22 @@ public class MakeMeDisapearUnlit : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (bDisapearing == true && i > this.MinValue)
+        if (bDisapearing == true && Opacity > this.MinValue)
         {
-            i -= this.DisparingVelocity;
+            Opacity -= this.DisparingVelocity;
         }
-        else if (bDisapearing == false && i < 1.0f) //Si l'objet cherché ne touche plus le box collider, on le fait réapparaitre
+        else if (bDisapearing == false && Opacity < 1.0f) //Si l'objet cherché ne touche plus le box collider, on le fait réapparaitre
         {
-            i += this.DisparingVelocity;
+            Opacity += this.DisparingVelocity;
         }
 
-        MeshRenderer Temp = GetComponent<MeshRenderer>();
+        MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
 
-        // The material taken in Start is reused every frame, and its _Opacity takes i.
-        Temp.material = Mymat;
-        Temp.material.SetFloat("_Opacity", i);
+        // The material taken in Start is reused every frame, and its _Opacity takes Opacity.
+        meshRenderer.material = Mymat;
+        meshRenderer.material.SetFloat("_Opacity", Opacity);
 
-        GetComponent<MeshRenderer>().material = Temp.material;
+        GetComponent<MeshRenderer>().material = meshRenderer.material;
     }
 
     /// <summary>

@@ -137,9 +137,9 @@ public class Menu : MonoBehaviour
             Statics.Luminosite /= 5;
             // Forces the environment lighting to take the new ambient intensity at once.
             DynamicGI.UpdateEnvironment();
-            newLuminosity = PlayerPrefs.GetFloat("Contrast", 0);
-            Camera.main.GetComponent<UnityStandardAssets.ImageEffects.ContrastEnhance>().intensity = newLuminosity;
-            Statics.Contraste = newLuminosity;
+            float newContrast = PlayerPrefs.GetFloat("Contrast", 0);
+            Camera.main.GetComponent<UnityStandardAssets.ImageEffects.ContrastEnhance>().intensity = newContrast;
+            Statics.Contraste = newContrast;
             // Maps the saved contrast intensity onto the slider as x / 2 + 0.25, so the default of
             // 0 shows at 0.25 and 1 shows at 0.75.
             Statics.Contraste = (Statics.Contraste / 2) + 0.25f;

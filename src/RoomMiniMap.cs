@@ -6,11 +6,11 @@ public class RoomMiniMap : MonoBehaviour
     private GameObject enfant;
 
     /// <summary>
-    /// Shows the child when a is true and hides it otherwise.
+    /// Shows the child when bAffiche is true and hides it otherwise.
     /// </summary>
-    public void AfficheHerse(bool a)
+    public void AfficheHerse(bool bAffiche)
     {
-        if (a == true)
+        if (bAffiche == true)
         {
             enfant.gameObject.SetActive(true);
         }

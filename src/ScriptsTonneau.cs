@@ -105,11 +105,11 @@ public class ScriptsTonneau : MonoBehaviour
                         
                         // One falling-particle effect is spawned per loot item, ten units above
                         // it.
-                        GameObject loot = Instantiate(ParticulesFallLoot);
+                        GameObject particulesFall = Instantiate(ParticulesFallLoot);
 
                         if (go[i] != null)
                         {
-                            loot.transform.position = new Vector3(go[i].transform.position.x, go[i].transform.position.y + 10, go[i].transform.position.z);
+                            particulesFall.transform.position = new Vector3(go[i].transform.position.x, go[i].transform.position.y + 10, go[i].transform.position.z);
                         }
                     }
                     AlreadyDoneFall = true;

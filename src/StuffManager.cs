@@ -35,20 +35,20 @@ public class StuffManager : MonoBehaviour
     /// <summary>
     /// 1 when the current value is at least the item's, else 2; ties give 1.
     /// </summary>
-    int GetValue(float a, float b)
+    int GetValue(float valuePlayer, float valueItem)
     {
-        if (a >= b)
+        if (valuePlayer >= valueItem)
             return 1;
         else return 2;
     }
 
     /// <summary>
-    /// Returns b*c; the parameter a only holds the result, so the caller's value stays unchanged.
+    /// Returns attaque*attaqueSpeed; dps only holds the result, so the caller's value stays unchanged.
     /// </summary>
-    float SetDPS(float a, float b, float c)
+    float SetDPS(float dps, float attaque, float attaqueSpeed)
     {
-        a = b * c;
-        return a;
+        dps = attaque * attaqueSpeed;
+        return dps;
     }
 
 	/// <summary>

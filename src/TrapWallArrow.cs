@@ -41,9 +41,9 @@ public class TrapWallArrow : MonoBehaviour
             if (NbSpawn >0 && currentDelayFleche > DelayFleche)
             {
 
-                GameObject t = Instantiate(PrefabFleche, PosSpawn, SpawnFleche.transform.rotation);
+                GameObject fleche = Instantiate(PrefabFleche, PosSpawn, SpawnFleche.transform.rotation);
                 // World-space speed of 25 along +x, not along the spawn's rotation.
-                t.GetComponent<Rigidbody>().velocity = new Vector3(25.0f, 0.0f, 0.0f);
+                fleche.GetComponent<Rigidbody>().velocity = new Vector3(25.0f, 0.0f, 0.0f);
                 PosSpawn = new Vector3(PosSpawn.x, PosSpawn.y, PosSpawn.z -2);
                 NbSpawn -= 1;
                 currentDelayFleche = 0;

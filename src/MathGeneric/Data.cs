@@ -20,18 +20,18 @@ namespace MathGeneric
         public static Vector3 Calc_Middle(Vector3[] Position)
         {
             float x = 0f;
-            float y = 0f;
+            float z = 0f;
 
             for (int i = 0; i < Position.Length; i++)
             {
                 x += Position[i].x;
-                y += Position[i].z;
+                z += Position[i].z;
             }
 
             x = x / Position.Length;
-            y = y / Position.Length;
+            z = z / Position.Length;
             
-            return new Vector3(x, Position[0].y, y);
+            return new Vector3(x, Position[0].y, z);
         }
 
         public static float GetFps()
