@@ -38,7 +38,6 @@ public class ScriptBoulet : MonoBehaviour
                 // The sizes of the three steps count the swing per frame, so steps of opposite signs
                 // do not cancel.
                 float step = Mathf.Abs(x) + Mathf.Abs(y) + Mathf.Abs(z);
-                if (step < 0) step *= -1;
                 CurrentTimeRotation += step;
             if (CurrentTimeRotation >= TimeRotation)
             {
